@@ -1,3 +1,5 @@
+using WelbeRa.Shared.Models.POS.CashDrawers;
+
 namespace WelbeRa.Shared.Models.POS.Reports;
 
 /// <summary>
@@ -51,6 +53,7 @@ public class CashDrawerReconciliationReportDto
 public class CashDrawerDetailDto
 {
     public Guid DrawerId { get; set; }
+    public int DrawerNumber { get; set; }
     public string DrawerName { get; set; } = string.Empty;
     /// <summary>
     /// Nullable, yet EmployeeName defaults to an empty string, so a drawer may have no employee.

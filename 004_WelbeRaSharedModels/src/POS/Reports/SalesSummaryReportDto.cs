@@ -37,4 +37,6 @@ public class OrderTypeBreakdownDto
     public decimal DeliverySales { get; set; }
     public int SubscriptionOrders { get; set; }
     public decimal SubscriptionSales { get; set; }
+    public int CateringOrders { get; set; }
+    public decimal CateringSales { get; set; }
 }

@@ -23,4 +23,14 @@ public sealed record DutyDefinition(
     string Description,
     ModuleCode? Module,
     int DisplayOrder,
-    IReadOnlyList<string> Permissions);
+    IReadOnlyList<string> Permissions)
+{
+    /// <summary>
+    /// The named form the Finance, Inventory and Messaging catalogues use: Description is the
+    /// display name, Summary the description, SortOrder the display order.
+    /// </summary>
+    public DutyDefinition(string Code, string Description, string Summary, ModuleCode? ModuleCode, int SortOrder, string[] PermissionCodes)
+        : this(Code, Description, Summary, ModuleCode, SortOrder, (IReadOnlyList<string>)PermissionCodes)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.Common.UserBranches;
+
+/// <summary>
+/// Gives a user access to a branch.
+/// </summary>
+public class AssignUserToBranchRequest
+{
+}

@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.Common.UserBranches;
+
+/// <summary>
+/// A branch a user may work in, as offered for selection.
+/// </summary>
+public class BranchSelectionDto
+{
+}

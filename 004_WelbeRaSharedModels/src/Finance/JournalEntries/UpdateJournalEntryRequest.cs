@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.Finance.JournalEntries;
+
+/// <summary>
+/// Changes to an existing journal entry.
+/// </summary>
+public class UpdateJournalEntryRequest
+{
+}

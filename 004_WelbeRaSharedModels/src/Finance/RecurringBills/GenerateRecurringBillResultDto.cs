@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.Finance.RecurringBills;
+
+/// <summary>
+/// Result of generating bills from a recurring bill.
+/// </summary>
+public class GenerateRecurringBillResultDto
+{
+}

@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.Inventory.Batches;
+
+/// <summary>
+/// Changes to an existing batch.
+/// </summary>
+public class UpdateBatchRequest
+{
+}

@@ -1,0 +1,9 @@
+namespace WelbeRa.Shared.Models.Inventory.Currencies;
+
+/// <summary>
+/// Changes to an existing currency.
+/// </summary>
+public class UpdateCurrencyRequest
+{
+    public Guid Id { get; set; }
+}

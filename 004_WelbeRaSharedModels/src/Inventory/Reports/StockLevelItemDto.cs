@@ -1,0 +1,9 @@
+namespace WelbeRa.Shared.Models.Inventory.Reports
+{
+    /// <summary>
+    /// One line of the stock level report.
+    /// </summary>
+    public class StockLevelItemDto
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeRa.Shared.Models.Inventory.Reports
+{
+    /// <summary>
+    /// A stock transaction history report as the API returns it.
+    /// </summary>
+    public class StockTransactionHistoryReportDto
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeRa.Shared.Models.Inventory.Reports
+{
+    /// <summary>
+    /// Input for the supplier price history report call.
+    /// </summary>
+    public class SupplierPriceHistoryReportRequest
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeRa.Shared.Models.Inventory.Reports
+{
+    /// <summary>
+    /// Input for the waste spoilage report call.
+    /// </summary>
+    public class WasteSpoilageReportRequest
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.Inventory.Warehouses;
+
+/// <summary>
+/// A warehouse as the API returns it.
+/// </summary>
+public class WarehouseDto
+{
+}

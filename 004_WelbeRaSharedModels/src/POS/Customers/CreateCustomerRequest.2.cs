@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.POS.Customers;
+
+/// <summary>
+/// Request to create a customer.
+/// </summary>
+public class CreateCustomerRequest
+{
+}

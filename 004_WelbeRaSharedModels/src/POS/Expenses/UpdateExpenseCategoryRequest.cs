@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.POS.Expenses;
+
+/// <summary>
+/// Changes an expense category.
+/// </summary>
+public class UpdateExpenseCategoryRequest
+{
+}

@@ -1,0 +1,10 @@
+namespace WelbeRa.Shared.Models.POS.MenuItemCategories;
+
+/// <summary>
+/// A menu category; the POS lists categories by DisplayOrder.
+/// </summary>
+public class MenuItemCategoryDto
+{
+    public Guid Id { get; set; }
+    public int DisplayOrder { get; set; }
+}

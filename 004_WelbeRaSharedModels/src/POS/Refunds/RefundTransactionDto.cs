@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.POS.Refunds;
+
+/// <summary>
+/// A refund against an order.
+/// </summary>
+public class RefundTransactionDto
+{
+}

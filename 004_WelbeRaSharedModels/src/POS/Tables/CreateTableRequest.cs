@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Models.POS.Tables;
+
+/// <summary>
+/// Creates a table.
+/// </summary>
+public class CreateTableRequest
+{
+}

@@ -1,0 +1,6 @@
+namespace WelbeRa.Shared.Contracts.Enums.CRM;
+
+/// <summary>The state of a marketing campaign.</summary>
+public enum CampaignStatus
+{
+}

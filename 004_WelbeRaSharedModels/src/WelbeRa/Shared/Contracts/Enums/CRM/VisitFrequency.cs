@@ -1,0 +1,6 @@
+namespace WelbeRa.Shared.Contracts.Enums.CRM;
+
+/// <summary>How often a customer visits.</summary>
+public enum VisitFrequency
+{
+}

@@ -1,0 +1,7 @@
+namespace WelbeRa.Shared.Contracts.Enums.Inventory.Products;
+
+/// <summary>How a product is obtained.</summary>
+public enum ProcurementType
+{
+    Purchased
+}

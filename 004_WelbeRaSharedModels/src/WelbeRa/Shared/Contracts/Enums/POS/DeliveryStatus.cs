@@ -1,0 +1,8 @@
+namespace WelbeRa.Shared.Contracts.Enums.POS;
+
+/// <summary>The state of a delivery assignment.</summary>
+public enum DeliveryStatus
+{
+    Assigned,
+    Accepted
+}

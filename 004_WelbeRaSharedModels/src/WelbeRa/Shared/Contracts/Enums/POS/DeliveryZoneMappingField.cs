@@ -1,0 +1,6 @@
+namespace WelbeRa.Shared.Contracts.Enums.POS;
+
+/// <summary>The address field delivery zones are matched on.</summary>
+public enum DeliveryZoneMappingField
+{
+}

@@ -1,0 +1,7 @@
+namespace WelbeRa.Shared.Contracts.Enums.POS;
+
+/// <summary>How an expense was paid.</summary>
+public enum ExpensePaymentType
+{
+    CashPayment
+}

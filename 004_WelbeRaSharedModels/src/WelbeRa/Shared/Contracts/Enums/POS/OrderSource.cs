@@ -1,0 +1,18 @@
+namespace WelbeRa.Shared.Contracts.Enums.POS;
+
+/// <summary>The channel an order came from; WebsiteOnline is an alias of OnlineWebsite.</summary>
+public enum OrderSource
+{
+    Pos,
+    PhoneOrder,
+    OnlineWebsite,
+    OnlineMobile,
+    Kiosk,
+    ThirdParty,
+    QrCode,
+    WaiterApp,
+    Delivery,
+    TakeAway,
+    PosTerminal,
+    WebsiteOnline = OnlineWebsite
+}

@@ -1,0 +1,6 @@
+namespace WelbeRa.Shared.Contracts.Enums.POS;
+
+/// <summary>The event a printer rule prints on; sent by member name.</summary>
+public enum PrintTrigger
+{
+}

@@ -1,0 +1,6 @@
+namespace WelbeRa.Shared.Contracts.Enums.POS;
+
+/// <summary>How tips are distributed.</summary>
+public enum TipDistributionType
+{
+}
