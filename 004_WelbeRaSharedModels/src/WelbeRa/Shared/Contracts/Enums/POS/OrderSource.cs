@@ -1,6 +1,6 @@
 namespace WelbeRa.Shared.Contracts.Enums.POS;
 
-/// <summary>The channel an order came from; WebsiteOnline is an alias of OnlineWebsite.</summary>
+/// <summary>The channel an order came from.</summary>
 public enum OrderSource
 {
     Pos,
@@ -13,6 +13,5 @@ public enum OrderSource
     WaiterApp,
     Delivery,
     TakeAway,
-    PosTerminal,
-    WebsiteOnline = OnlineWebsite
+    PosTerminal
 }

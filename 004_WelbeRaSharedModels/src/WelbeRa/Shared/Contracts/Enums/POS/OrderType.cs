@@ -1,10 +1,9 @@
 namespace WelbeRa.Shared.Contracts.Enums.POS;
 
-/// <summary>How an order is served; Takeaway is an alias of TakeAway.</summary>
+/// <summary>How an order is served.</summary>
 public enum OrderType
 {
     DineIn,
     TakeAway,
-    Delivery,
-    Takeaway = TakeAway
+    Delivery
 }

@@ -1,6 +1,6 @@
 namespace WelbeRa.Shared.Contracts.Enums.POS;
 
-/// <summary>The action a queued offline entry replays; the past-tense names are aliases used for display.</summary>
+/// <summary>The action a queued offline entry replays.</summary>
 public enum PosSyncEntryKind
 {
     CreateOrder,
@@ -8,11 +8,5 @@ public enum PosSyncEntryKind
     UpdateItemQuantity,
     VoidItem,
     AddPayment,
-    CancelOrder,
-    OrderOpened = CreateOrder,
-    ItemAdded = AddItems,
-    ItemChanged = UpdateItemQuantity,
-    ItemCancelled = VoidItem,
-    Paid = AddPayment,
-    OrderCancelled = CancelOrder
+    CancelOrder
 }
