@@ -11,7 +11,7 @@ public class ApiTooManyRequestsException : ApiException
 
     public ApiTooManyRequestsException(DateTime retryAfter) 
         : base(HttpStatusCode.TooManyRequests, "Too many requests", "RATE_LIMIT_EXCEEDED",
-              data: new Dictionary<string, object> { { "RetryAfter", retryAfter } })
+              metaData: new Dictionary<string, object> { { "RetryAfter", retryAfter } })
     {
         RetryAfter = retryAfter;
     }

@@ -1,5 +1,3 @@
-using WelbeRa.Sdk.Configuration;
-using WelbeRa.Sdk.Http;
 using System;
 
 namespace WelbeRa.Sdk.Services.Authentication;

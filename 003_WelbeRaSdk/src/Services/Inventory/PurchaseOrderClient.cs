@@ -1,6 +1,5 @@
 using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.Inventory;
-using WelbeRa.Sdk.Interfaces.Inventory.PurchaseOrderItems;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.Inventory.PurchaseOrderItems;
 using WelbeRa.Shared.Models.Inventory.PurchaseOrders;

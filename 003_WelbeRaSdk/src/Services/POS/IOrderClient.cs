@@ -2,15 +2,12 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using WelbeRa.Sdk.Interfaces;
 using WelbeRa.Shared.Constants;
-using WelbeRa.Shared.Extensions;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Orders;
 using System.Net.Http;
 using System.Web;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
-using WelbeRa.Sdk.Models.Configuration;
-using WelbeRa.Sdk.Configuration;
 
 namespace WelbeRa.Sdk.Services.POS;
 

@@ -2,7 +2,6 @@ using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Sync;
-using WelbeRa.Shared.Extensions;
 
 namespace WelbeRa.Sdk.Services.POS;
 
