@@ -420,7 +420,7 @@ public class ManagerPinDialog : ComponentBase
                 errorMessage = "No branch selected. Please select a branch first.";
                 return;
             }
-            branchIdToUse = posConfig.Value.branchId;
+            branchIdToUse = posConfig.Value.BranchId;
             Console.WriteLine($"[ManagerPinDialog] Using config branchId={branchIdToUse}");
         }
 

@@ -1,12 +1,18 @@
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using WelbeRa.App.Shared.Pages.ModifierManagement.Dialogs;
+using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.Shared.Models;
 
 namespace WelbeRa.App.Shared.Pages;
 
 public partial class BranchManagement : ComponentBase
 {
+    [Inject] private ISnackbar Snackbar { get; set; } = null!;
+    [Inject] private IDialogService DialogService { get; set; } = null!;
+    [Inject] private IBranchClient DataService { get; set; } = null!;
+    [Inject] private NavigationManager Navigation { get; set; } = null!;
+
     #region Data Fields
 
     private bool isLoading = true;

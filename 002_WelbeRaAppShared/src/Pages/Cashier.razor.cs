@@ -62,7 +62,7 @@ public class Cashier : ComponentBase
 
     protected override async Task OnInitializedAsync()
     {
-        currencySymbol = await CurrencyService.GetCurrencySymbolAsync(refresh: false);
+        currencySymbol = await CurrencyService.GetCurrencySymbolAsync(forceRefresh: false);
         await LoadCashDrawer();
     }
 
@@ -148,7 +148,7 @@ public class Cashier : ComponentBase
         // drawer while it remains open.
         selectedDrawerId = target.Id;
 
-        var result = await CashDrawerClient.GetByIdAsync(target.Id, includeTransactions: true);
+        var result = await CashDrawerClient.GetByIdAsync(target.Id, includeExpectedAmount: true);
         if (!result.IsSuccess || result.Data == null)
         {
             errorMessage = result.Errors?.FirstOrDefault() ?? "Could not load the cash drawer.";
@@ -162,8 +162,8 @@ public class Cashier : ComponentBase
         // The ledger is this drawer's own transactions, filtered by the backend. Going backwards
         // from the live balance gives the amount in the drawer *after* each movement, which is
         // what the page shows next to it.
-        var txns = await CashDrawerClient.GetTransactionsAsync(drawerId: drawer.Id,
-            from: drawer.OpenedAt, pageNumber: 1, pageSize: 500);
+        var txns = await CashDrawerClient.GetTransactionsAsync(cashDrawerId: drawer.Id,
+            startDate: drawer.OpenedAt, pageNumber: 1, pageSize: 500);
         if (txns.IsSuccess && txns.Data?.Items != null)
         {
             // This starts from the backend's expected amount, so the newest row always matches the

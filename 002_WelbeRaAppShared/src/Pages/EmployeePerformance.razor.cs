@@ -18,7 +18,6 @@ using WelbeRa.Shared.Models.POS.Reports;
 using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.App.Shared.Components;
 using WelbeRa.App.Shared.Services;
-using WelbeRa.Shared.Enums;
 using WelbeRa.Shared.Models;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Sdk.Interfaces;

@@ -53,7 +53,7 @@ namespace WelbeRa.App.Shared.Pages
         {
             // The toggle's true state means Compact; the choice is saved so it persists beyond
             // this page.
-            currentViewMode = toggled ? ViewMode.Compact : ViewMode.Comfortable;
+            currentViewMode = toggled ? ViewMode.List : ViewMode.Grid;
             await ViewPreferences.SetSettingsViewModeAsync(currentViewMode);
         }
 
@@ -140,7 +140,7 @@ namespace WelbeRa.App.Shared.Pages
                 foreach (var orderType in MenuCacheService.PosOrderTypes)
                 {
                     // lastKnownVersion = null → forces a full fetch regardless of version.
-                    await MenuCache.RefreshAsync(branchId, orderType, lastKnownVersion: null);
+                    await MenuCache.RefreshAsync(branchId, orderType, knownServerStamp: null);
                 }
 
                 Snackbar.Add("Menu refreshed from server.", Severity.Success);

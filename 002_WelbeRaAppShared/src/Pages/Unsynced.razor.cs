@@ -121,12 +121,12 @@ public partial class Unsynced : IDisposable
 
     static string Describe(PosSyncEntryKind kind) => kind switch
     {
-        PosSyncEntryKind.OrderOpened => "New order",
-        PosSyncEntryKind.ItemAdded => "Items added",
-        PosSyncEntryKind.ItemChanged => "Quantity changed",
-        PosSyncEntryKind.ItemCancelled => "Item voided",
-        PosSyncEntryKind.Paid => "Payment",
-        PosSyncEntryKind.OrderCancelled => "Order voided",
+        PosSyncEntryKind.CreateOrder => "New order",
+        PosSyncEntryKind.AddItems => "Items added",
+        PosSyncEntryKind.UpdateItemQuantity => "Quantity changed",
+        PosSyncEntryKind.VoidItem => "Item voided",
+        PosSyncEntryKind.AddPayment => "Payment",
+        PosSyncEntryKind.CancelOrder => "Order voided",
         _ => kind.ToString()
     };
 

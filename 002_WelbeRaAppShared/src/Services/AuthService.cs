@@ -294,7 +294,7 @@ public class AuthService
         var result = await _offlineSignInStore.VerifyAsync(username, pin, branchId);
         // Any non-success status, or success without a session, is returned untouched and leaves
         // state unchanged.
-        if (result.Status != OfflineSignInStore.Status.Success || result.Session is null)
+        if (result.Status != OfflineSignInStore.Status.SignedIn || result.Session is null)
         {
             return result;
         }

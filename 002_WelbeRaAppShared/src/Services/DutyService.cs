@@ -46,7 +46,7 @@ public class DutyService
     {
         try
         {
-            var duties = await _apiClient.GetAsync<List<string>>("api/identity/duties/my", cancellationToken);
+            var duties = await _apiClient.GetAsync<List<string>>("api/identity/duties/my", cancellationToken: cancellationToken);
             // A null response becomes an empty set that still counts as loaded.
             _duties = duties?.ToHashSet(StringComparer.Ordinal) ?? new(StringComparer.Ordinal);
             IsLoaded = true;

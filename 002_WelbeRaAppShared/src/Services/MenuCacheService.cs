@@ -55,7 +55,7 @@ public class MenuCacheService
     /// a time, so each has its own stored menu.
     /// </summary>
     public static readonly IReadOnlyList<OrderType> PosOrderTypes =
-        [OrderType.DineIn, OrderType.Takeaway, OrderType.Delivery];
+        [OrderType.DineIn, OrderType.TakeAway, OrderType.Delivery];
 
     /// <summary>
     /// The stored menu for this device and service type, or null when none has

@@ -138,7 +138,7 @@ public class PosSetupService
             var cashAcceptedTask = IsCashAcceptedAsync();
             // Only the first page of up to 100 drawers is read. An open drawer beyond that page is
             // not seen.
-            var drawersTask = _cashDrawerClient.GetAllAsync(page: 1, pageSize: 100);
+            var drawersTask = _cashDrawerClient.GetAllAsync(pageNumber: 1, pageSize: 100);
 
             // If the server is unreachable, rebuild the status from the stored setup
             if (await IsUnreachableAsync(openDayTask))

@@ -32,7 +32,7 @@ public class ThemeService
     {
         var colorSchemeStr = _preferences.Get(PREF_COLOR_SCHEME, nameof(ColorScheme.Blue));
         var modeStr = _preferences.Get(PREF_MODE, nameof(ThemeMode.Light));
-        _hasSelectedTheme = _preferences.Get<bool>(PREF_HAS_SELECTED, false);
+        _hasSelectedTheme = _preferences.Get(PREF_HAS_SELECTED, false);
 
         if (Enum.TryParse<ColorScheme>(colorSchemeStr, out var colorScheme))
             _colorScheme = colorScheme;

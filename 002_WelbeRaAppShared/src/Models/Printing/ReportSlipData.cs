@@ -63,11 +63,11 @@ namespace WelbeRa.App.Shared.Models.Printing
         /// The value is already formatted text, so the slip does no number or currency formatting
         /// of its own. Bold defaults to false, so only rows that ask for emphasis stand out.
         /// </summary>
-        public ReportSlipRow(string label, string value, bool bold = false)
+        public ReportSlipRow(string label, string value, bool Bold = false)
         {
             Label = label;
             Value = value;
-            Bold = bold;
+            this.Bold = Bold;
         }
 
         public string Label { get; set; }

@@ -332,7 +332,7 @@ public class PosSyncEngine : IAsyncDisposable
             row.Attempts++;
             switch (entryResult.Outcome)
             {
-                case PosSyncEntryOutcome.Done:
+                case PosSyncEntryOutcome.Applied:
                 // A duplicate means the server already holds the entry, so it is finished just
                 // like a fresh success.
                 case PosSyncEntryOutcome.Duplicate:

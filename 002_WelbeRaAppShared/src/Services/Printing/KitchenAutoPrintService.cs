@@ -438,7 +438,7 @@ public class KitchenAutoPrintService : IKitchenAutoPrintService
             OrderSource.WaiterApp,
             OrderSource.Delivery,
             OrderSource.TakeAway,
-            OrderSource.WebsiteOnline
+            OrderSource.OnlineWebsite
         };
     }
 }
