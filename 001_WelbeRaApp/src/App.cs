@@ -53,7 +53,7 @@ public partial class App : Application
             // Any status other than Available, including errors, ends here without downloading.
             var result = await updateService.CheckForUpdateAsync();
 
-            if (result.Status == Shared.Services.UpdateStatus.Available)
+            if (result.Status == Shared.Services.UpdateStatus.UpdateAvailable)
             {
                 // Silently download in the background so the update is ready on next launch
                 await updateService.DownloadUpdateAsync();

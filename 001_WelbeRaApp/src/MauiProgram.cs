@@ -32,6 +32,7 @@ using OpenTelemetry.Resources;
 using Velopack;
 using WelbeRa.App.Platforms.Windows.Services;
 using WelbeRa.App.Services;
+using WelbeRa.App.Services.Voice;
 using WelbeRa.App.Shared;
 using WelbeRa.Sdk.Interfaces;
 namespace WelbeRa.App;
