@@ -22,12 +22,11 @@ var application = mauiApp.Services.GetRequiredService<IApplication>();
 var window = (Window)application.CreateWindow(null);
 var webView = (BlazorWebView)((ContentPage)window.Page!).Content;
 
+// As in the app package, the app's own wwwroot (a static web asset of WelbeRa.App) is the web
+// view's root, beside the _content/ and _framework/ assets of the referenced libraries.
 var hostPage = webView.HostPage!.Replace('\\', '/');
-var contentRoot = Path.GetDirectoryName(hostPage)!;
-// The app's own wwwroot is copied beside this program (as in an app package); _content/ and
-// _framework/ come from the static web assets of the referenced libraries.
-var files = new CompositeFileProvider(
-    new PhysicalFileProvider(Path.Combine(AppContext.BaseDirectory, contentRoot)), host.Environment.WebRootFileProvider);
+var webRoot = host.Environment.WebRootFileProvider;
+var files = new CompositeFileProvider(new PrefixedFileProvider(webRoot, "/_content/WelbeRa.App/"), webRoot);
 var manager = new BrowserWebViewManager(mauiApp.Services, baseUri, files, Path.GetFileName(hostPage));
 foreach (var root in webView.RootComponents)
 {
@@ -61,3 +60,11 @@ host.Run(async context =>
 });
 Console.WriteLine($"WelbeRa POS is served at {baseUri} - open it in Chromium.");
 host.Run();
+
+/// <summary>Serves the files below <paramref name="prefix"/> of another provider at its root.</summary>
+sealed class PrefixedFileProvider(IFileProvider inner, string prefix) : IFileProvider
+{
+    public IFileInfo GetFileInfo(string subpath) => inner.GetFileInfo(prefix + subpath.TrimStart('/'));
+    public IDirectoryContents GetDirectoryContents(string subpath) => inner.GetDirectoryContents(prefix + subpath.TrimStart('/'));
+    public Microsoft.Extensions.Primitives.IChangeToken Watch(string filter) => inner.Watch(prefix + filter.TrimStart('/'));
+}

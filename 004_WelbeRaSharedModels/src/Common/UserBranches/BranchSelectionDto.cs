@@ -5,4 +5,6 @@ namespace WelbeRa.Shared.Models.Common.UserBranches;
 /// </summary>
 public class BranchSelectionDto
 {
+    public Guid BranchId { get; set; }
+    public string BranchName { get; set; } = string.Empty;
 }

@@ -5,4 +5,6 @@ namespace WelbeRa.Shared.Models.Inventory.Currencies;
 /// </summary>
 public class CurrencyDto
 {
+    public string Code { get; set; } = string.Empty;
+    public string Symbol { get; set; } = string.Empty;
 }
