@@ -5,6 +5,7 @@ using Bunit;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging.Abstractions;
 using MudBlazor.Services;
+using WelbeRa.App.Shared.Services;
 using WelbeRa.Stubs.MauiHost;
 
 namespace WelbeRa.Tests;
@@ -21,8 +22,13 @@ public class AppCollection : ICollectionFixture<AppFixture>
 /// </summary>
 public sealed class AppFixture : IAsyncLifetime
 {
+    public const string MainBranch = "b1000000-0000-4000-8000-000000000001";
+
     public string ApiUrl { get; } = $"http://127.0.0.1:{FreePort()}";
     public MauiApp App { get; private set; } = null!;
+
+    /// <summary>The seed's network printers point here; each connection's bytes are one job.</summary>
+    public PrinterJobs Printer { get; } = new();
 
     public static int FreePort()
     {
@@ -35,8 +41,11 @@ public sealed class AppFixture : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
+        var seed = Path.Combine(Directory.CreateTempSubdirectory("welbera-api-").FullName, "seed.json");
+        File.WriteAllText(seed, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))
+            .Replace("\"port\": 9100", $"\"port\": {Printer.Port}"));
         var api = typeof(WelbeRa.Stubs.Api.Store).Assembly.EntryPoint!;
-        new Thread(() => api.Invoke(null, [new[] { "--urls", ApiUrl }])) { IsBackground = true }.Start();
+        new Thread(() => api.Invoke(null, [new[] { "--urls", ApiUrl, "--SEED", seed }])) { IsBackground = true }.Start();
         using var probe = new HttpClient();
         for (var i = 0; i < 100 && !await Healthy(probe); i++)
             await Task.Delay(100);
@@ -63,6 +72,19 @@ public sealed class AppFixture : IAsyncLifetime
         return context;
     }
 
+    /// <summary>
+    /// Signs in through the app's own AuthService on a terminal set up for Salmiya Main, and runs
+    /// the post-sign-in checks as the sign-in page does.
+    /// </summary>
+    public async Task SignInAsync(BunitContext ui, string email = "manager@demo.welbera.test", string password = "Manager#2025")
+    {
+        await ui.Services.GetRequiredService<PosConfigurationService>()
+            .SaveBranchConfigAsync(Guid.Parse(MainBranch), "Salmiya Main", "KD", "KWD");
+        var signedIn = await ui.Services.GetRequiredService<AuthService>().LoginAsync(email, password, "welbera-demo");
+        Assert.True(signedIn.IsSuccess, string.Join(", ", signedIn.Errors));
+        await ui.Services.GetRequiredService<PostAuthenticationService>().ProcessAsync();
+    }
+
     /// <summary>An HTTP client signed in to the backend stand-in, to read what it now holds.</summary>
     public async Task<HttpClient> ApiAsAsync(string email, string password)
     {
@@ -74,4 +96,33 @@ public sealed class AppFixture : IAsyncLifetime
     }
 
     public Task DisposeAsync() => Task.CompletedTask;
+}
+
+/// <summary>A network printer on a free loopback port that keeps every job it is sent.</summary>
+public sealed class PrinterJobs
+{
+    private readonly TcpListener _listener = new(IPAddress.Loopback, 0);
+    private readonly List<byte[]> _jobs = new();
+
+    public PrinterJobs()
+    {
+        _listener.Start();
+        _ = Task.Run(async () =>
+        {
+            while (true)
+            {
+                using var client = await _listener.AcceptTcpClientAsync();
+                using var job = new MemoryStream();
+                await client.GetStream().CopyToAsync(job);
+                lock (_jobs) _jobs.Add(job.ToArray());
+            }
+        });
+    }
+
+    public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+    public IReadOnlyList<byte[]> Jobs { get { lock (_jobs) return _jobs.ToList(); } }
+
+    /// <summary>The printable text of every job so far, one string per job.</summary>
+    public IReadOnlyList<string> Texts => Jobs.Select(j => System.Text.Encoding.UTF8.GetString(j)).ToList();
 }
