@@ -325,11 +325,11 @@ public class Shifts : ComponentBase
         content.AddComponentParameter(9, "ChildContent", (RenderFragment)(fields =>
         {
             var isClosed = shift.Status == ShiftStatus.Closed;
-            AddField(fields, 0, "Started", shift.StartedAt.ToString("h:mm tt"));
+            AddField(fields, 0, "Started", shift.StartedAt.ToLocalTime().ToString("h:mm tt"));
             // Closed shifts show their end time; open ones show worked hours. A closed shift
             // without EndedAt shows an empty value.
             AddField(fields, 1, isClosed ? "Ended" : "Duration",
-                isClosed ? shift.EndedAt?.ToString("h:mm tt") : FormatHours(shift.WorkedHours));
+                isClosed ? shift.EndedAt?.ToLocalTime().ToString("h:mm tt") : FormatHours(shift.WorkedHours));
             AddField(fields, 2, "Sales", currencySymbol + shift.TotalSales.ToString("N2"), Color.Primary, "font-weight-medium");
             AddField(fields, 3, "Orders", shift.OrderCount.ToString());
         }));
@@ -343,7 +343,7 @@ public class Shifts : ComponentBase
             content.AddComponentParameter(12, "Dense", true);
             content.AddComponentParameter(13, "Class", "mt-2");
             content.AddComponentParameter(14, "Elevation", 0);
-            content.AddComponentParameter(15, "ChildContent", TextFragment("On break since " + shift.BreakStartedAt.Value.ToString("h:mm tt")));
+            content.AddComponentParameter(15, "ChildContent", TextFragment("On break since " + shift.BreakStartedAt.Value.ToLocalTime().ToString("h:mm tt")));
             content.CloseComponent();
         }
     };
@@ -509,9 +509,9 @@ public class Shifts : ComponentBase
         builder.AddComponentParameter(7, "Class", "mb-3");
         builder.AddComponentParameter(8, "ChildContent", (RenderFragment)(timing =>
         {
-            AddField(timing, 0, "Started At", shift.StartedAt.ToString("MMM dd, h:mm tt"));
+            AddField(timing, 0, "Started At", shift.StartedAt.ToLocalTime().ToString("MMM dd, h:mm tt"));
             // A missing end time reads as "Still Active".
-            AddField(timing, 1, "Ended At", shift.EndedAt?.ToString("MMM dd, h:mm tt") ?? "Still Active");
+            AddField(timing, 1, "Ended At", shift.EndedAt?.ToLocalTime().ToString("MMM dd, h:mm tt") ?? "Still Active");
             AddField(timing, 2, "Hours Worked", FormatHours(shift.WorkedHours));
             AddField(timing, 3, "Break Time", $"{shift.TotalBreakMinutes} min");
         }));
