@@ -1,8 +1,12 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Http.Json;
 using System.Net.Sockets;
 using Bunit;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging.Abstractions;
 using MudBlazor.Services;
 using WelbeRa.App.Shared.Services;
@@ -30,6 +34,9 @@ public sealed class AppFixture : IAsyncLifetime
     /// <summary>The seed's network printers point here; each connection's bytes are one job.</summary>
     public PrinterJobs Printer { get; } = new();
 
+    /// <summary>While true, stubs/Api drops every request unanswered, as if it were stopped.</summary>
+    public bool ApiStopped { get; set; }
+
     public static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -44,6 +51,16 @@ public sealed class AppFixture : IAsyncLifetime
         var seed = Path.Combine(Directory.CreateTempSubdirectory("welbera-api-").FullName, "seed.json");
         File.WriteAllText(seed, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))
             .Replace("\"port\": 9100", $"\"port\": {Printer.Port}"));
+        // The API's host is built on the thread below; this hooks a gate for ApiStopped into it.
+        using var gate = DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(l =>
+        {
+            if (l.Name == "Microsoft.Extensions.Hosting")
+                l.Subscribe(new Observer<KeyValuePair<string, object?>>(e =>
+                {
+                    if (e is { Key: "HostBuilding", Value: IHostBuilder host })
+                        host.ConfigureServices(s => s.AddSingleton<IStartupFilter>(new StopGate(this)));
+                }));
+        }));
         var api = typeof(WelbeRa.Stubs.Api.Store).Assembly.EntryPoint!;
         new Thread(() => api.Invoke(null, [new[] { "--urls", ApiUrl, "--SEED", seed }])) { IsBackground = true }.Start();
         using var probe = new HttpClient();
@@ -96,6 +113,27 @@ public sealed class AppFixture : IAsyncLifetime
     }
 
     public Task DisposeAsync() => Task.CompletedTask;
+}
+
+/// <summary>Drops each request to the API while <see cref="AppFixture.ApiStopped"/> is set.</summary>
+internal sealed class StopGate(AppFixture app) : IStartupFilter
+{
+    public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => builder =>
+    {
+        builder.Use(async (context, rest) =>
+        {
+            if (app.ApiStopped) context.Abort();
+            else await rest();
+        });
+        next(builder);
+    };
+}
+
+internal sealed class Observer<T>(Action<T> onNext) : IObserver<T>
+{
+    public void OnNext(T value) => onNext(value);
+    public void OnError(Exception error) { }
+    public void OnCompleted() { }
 }
 
 /// <summary>A network printer on a free loopback port that keeps every job it is sent.</summary>
