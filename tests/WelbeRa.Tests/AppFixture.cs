@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using MudBlazor.Services;
 using WelbeRa.App.Shared.Services;
@@ -33,6 +34,9 @@ public sealed class AppFixture : IAsyncLifetime
 
     /// <summary>The seed's network printers point here; each connection's bytes are one job.</summary>
     public PrinterJobs Printer { get; } = new();
+
+    /// <summary>What the host's TextToSpeech stand-in logged that it says.</summary>
+    public SpeechLog Speech { get; } = new();
 
     /// <summary>While true, stubs/Api drops every request unanswered, as if it were stopped.</summary>
     public bool ApiStopped { get; set; }
@@ -68,7 +72,7 @@ public sealed class AppFixture : IAsyncLifetime
             await Task.Delay(100);
 
         Environment.SetEnvironmentVariable("MODULAR_API_URL", ApiUrl);
-        PlatformServices.Install(Directory.CreateTempSubdirectory("welbera-app-").FullName, NullLoggerFactory.Instance);
+        PlatformServices.Install(Directory.CreateTempSubdirectory("welbera-app-").FullName, Speech);
         App = WelbeRa.App.MauiProgram.CreateMauiApp();
         App.Services.GetRequiredService<IApplication>();
     }
@@ -127,6 +131,25 @@ internal sealed class StopGate(AppFixture app) : IStartupFilter
         });
         next(builder);
     };
+}
+
+/// <summary>Keeps the messages logged to it (the host's platform services log here).</summary>
+public sealed class SpeechLog : ILoggerFactory, ILogger
+{
+    private readonly List<string> _lines = new();
+
+    public IReadOnlyList<string> Lines { get { lock (_lines) return _lines.ToList(); } }
+
+    public void Log<TState>(LogLevel level, EventId id, TState state, Exception? error, Func<TState, Exception?, string> format)
+    {
+        lock (_lines) _lines.Add(format(state, error));
+    }
+
+    public bool IsEnabled(LogLevel level) => true;
+    public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+    public ILogger CreateLogger(string category) => this;
+    public void AddProvider(ILoggerProvider provider) { }
+    public void Dispose() { }
 }
 
 internal sealed class Observer<T>(Action<T> onNext) : IObserver<T>
