@@ -20,8 +20,11 @@ public class LocalDatabaseService
     /// user's local application data folder.</param>
     public LocalDatabaseService(string? databasePath)
     {
+        // Opened without FullMutex, so each call holds the connection's lock: the till's saves and
+        // the sync engine's writes then never open a transaction inside one another.
         _db = new SQLiteAsyncConnection(databasePath ?? Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "offline.db"));
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "offline.db"),
+            SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create);
     }
 
     /// <summary>Creates the tables that do not exist yet. Runs once; later calls share that run.</summary>
