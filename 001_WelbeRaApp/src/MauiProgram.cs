@@ -191,8 +191,8 @@ public static class MauiProgram
             builder.Services.AddSingleton<AuthService>();
             builder.Services.AddSingleton<CartState>();
             builder.Services.AddSingleton<ThemeService>();
-            builder.Services.AddSingleton<LayoutService>();
-            builder.Services.AddSingleton<ViewPreferencesService>();
+            builder.Services.AddScoped<LayoutService>();
+            builder.Services.AddScoped<ViewPreferencesService>();
             builder.Services.AddSingleton<NavigationItemsService>();
 
             // POS Configuration service

@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components.Web;
 using WelbeRa.App.Shared.Models;
 using WelbeRa.App.Shared.Services;
@@ -226,6 +227,8 @@ public class DesktopSidebar : ComponentBase, IDisposable
         // component alive and keep calling StateHasChanged on it after disposal.
         LayoutService.OnLayoutChanged += OnLayoutChanged;
         UpdateService.PendingUpdateChanged += OnPendingUpdateChanged;
+        // The active item follows the address; nothing else re-renders the sidebar on navigation.
+        Navigation.LocationChanged += OnLocationChanged;
     }
 
     /// <summary>
@@ -251,6 +254,8 @@ public class DesktopSidebar : ComponentBase, IDisposable
     /// on the renderer's dispatcher.
     /// </summary>
     private void OnLayoutChanged() => InvokeAsync(StateHasChanged);
+
+    private void OnLocationChanged(object? sender, LocationChangedEventArgs e) => InvokeAsync(StateHasChanged);
 
     /// <summary>
     /// A link counts as active on an exact match or on any sub-path, so "settings/profile" marks
@@ -292,5 +297,6 @@ public class DesktopSidebar : ComponentBase, IDisposable
     {
         LayoutService.OnLayoutChanged -= OnLayoutChanged;
         UpdateService.PendingUpdateChanged -= OnPendingUpdateChanged;
+        Navigation.LocationChanged -= OnLocationChanged;
     }
 }

@@ -32,6 +32,12 @@ public class MoreMenu : ComponentBase
         await OnClose.InvokeAsync();
     }
 
+    private async Task Open(string href)
+    {
+        await OnClose.InvokeAsync();
+        Navigation.NavigateTo(href);
+    }
+
     /// <summary>
     /// The menu is closed before logout runs, so the parent's close handling finishes before the
     /// logout callback acts.
@@ -109,11 +115,10 @@ public class MoreMenu : ComponentBase
                 else
                 {
                     menu.OpenComponent<MudNavLink>(35);
-                    menu.AddComponentParameter(36, "Href", item.Href);
                     menu.AddComponentParameter(37, "Icon", item.Icon);
-                    // Href navigation and the close callback both run on a click, so the menu
-                    // closes as the route changes.
-                    menu.AddComponentParameter(38, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Close));
+                    // MudNavLink raises OnClick only when it has no Href, so the click closes the
+                    // menu and then navigates.
+                    menu.AddComponentParameter(38, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Open(item.Href)));
                     menu.AddAttribute(39, "ChildContent", (RenderFragment)(link => link.AddContent(40, item.Title)));
                     menu.CloseComponent();
                 }
