@@ -1,8 +1,13 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Http.Json;
 using System.Net.Sockets;
 using Bunit;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using MudBlazor.Services;
 using WelbeRa.App.Shared.Services;
@@ -30,6 +35,12 @@ public sealed class AppFixture : IAsyncLifetime
     /// <summary>The seed's network printers point here; each connection's bytes are one job.</summary>
     public PrinterJobs Printer { get; } = new();
 
+    /// <summary>What the host's TextToSpeech stand-in logged that it says.</summary>
+    public SpeechLog Speech { get; } = new();
+
+    /// <summary>While true, stubs/Api drops every request unanswered, as if it were stopped.</summary>
+    public bool ApiStopped { get; set; }
+
     public static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -44,6 +55,16 @@ public sealed class AppFixture : IAsyncLifetime
         var seed = Path.Combine(Directory.CreateTempSubdirectory("welbera-api-").FullName, "seed.json");
         File.WriteAllText(seed, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))
             .Replace("\"port\": 9100", $"\"port\": {Printer.Port}"));
+        // The API's host is built on the thread below; this hooks a gate for ApiStopped into it.
+        using var gate = DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(l =>
+        {
+            if (l.Name == "Microsoft.Extensions.Hosting")
+                l.Subscribe(new Observer<KeyValuePair<string, object?>>(e =>
+                {
+                    if (e is { Key: "HostBuilding", Value: IHostBuilder host })
+                        host.ConfigureServices(s => s.AddSingleton<IStartupFilter>(new StopGate(this)));
+                }));
+        }));
         var api = typeof(WelbeRa.Stubs.Api.Store).Assembly.EntryPoint!;
         new Thread(() => api.Invoke(null, [new[] { "--urls", ApiUrl, "--SEED", seed }])) { IsBackground = true }.Start();
         using var probe = new HttpClient();
@@ -51,7 +72,7 @@ public sealed class AppFixture : IAsyncLifetime
             await Task.Delay(100);
 
         Environment.SetEnvironmentVariable("MODULAR_API_URL", ApiUrl);
-        PlatformServices.Install(Directory.CreateTempSubdirectory("welbera-app-").FullName, NullLoggerFactory.Instance);
+        PlatformServices.Install(Directory.CreateTempSubdirectory("welbera-app-").FullName, Speech);
         App = WelbeRa.App.MauiProgram.CreateMauiApp();
         App.Services.GetRequiredService<IApplication>();
     }
@@ -96,6 +117,46 @@ public sealed class AppFixture : IAsyncLifetime
     }
 
     public Task DisposeAsync() => Task.CompletedTask;
+}
+
+/// <summary>Drops each request to the API while <see cref="AppFixture.ApiStopped"/> is set.</summary>
+internal sealed class StopGate(AppFixture app) : IStartupFilter
+{
+    public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => builder =>
+    {
+        builder.Use(async (context, rest) =>
+        {
+            if (app.ApiStopped) context.Abort();
+            else await rest();
+        });
+        next(builder);
+    };
+}
+
+/// <summary>Keeps the messages logged to it (the host's platform services log here).</summary>
+public sealed class SpeechLog : ILoggerFactory, ILogger
+{
+    private readonly List<string> _lines = new();
+
+    public IReadOnlyList<string> Lines { get { lock (_lines) return _lines.ToList(); } }
+
+    public void Log<TState>(LogLevel level, EventId id, TState state, Exception? error, Func<TState, Exception?, string> format)
+    {
+        lock (_lines) _lines.Add(format(state, error));
+    }
+
+    public bool IsEnabled(LogLevel level) => true;
+    public IDisposable? BeginScope<TState>(TState state) where TState : notnull => null;
+    public ILogger CreateLogger(string category) => this;
+    public void AddProvider(ILoggerProvider provider) { }
+    public void Dispose() { }
+}
+
+internal sealed class Observer<T>(Action<T> onNext) : IObserver<T>
+{
+    public void OnNext(T value) => onNext(value);
+    public void OnError(Exception error) { }
+    public void OnCompleted() { }
 }
 
 /// <summary>A network printer on a free loopback port that keeps every job it is sent.</summary>
