@@ -426,15 +426,13 @@ public class Payment
     public Guid CreatedBy { get; set; }
 }
 
-public enum DeliveryState { Pending, Assigned, Accepted, PickedUp, InTransit, Delivered, Failed }
-
 public class Assignment
 {
     public Guid Id { get; set; }
     public Guid OrderId { get; set; }
     public Guid? DriverId { get; set; }
     public Guid? ZoneId { get; set; }
-    public DeliveryState State { get; set; }
+    public DeliveryStatus State { get; set; }
     public DateTime? AssignedAt { get; set; }
     public DateTime? PickedUpAt { get; set; }
     public DateTime? DeliveredAt { get; set; }

@@ -56,10 +56,10 @@ public class DriverSelectionDialog : ComponentBase
         builder.OpenComponent<MudDialog>(0);
         builder.AddComponentParameter(1, "Options", dialogOptions);
         builder.AddComponentParameter(2, "Visible", IsVisible);
-        // Only the local flag changes here, for example when the close button or Escape dismisses
-        // the dialog. The parent is not notified, and the form is not reset.
+        // The close button or Escape dismisses the dialog here. The parent is told, so its next
+        // Assign Driver opens it again, but the form is not reset.
         builder.AddComponentParameter(3, "VisibleChanged",
-            EventCallback.Factory.Create<bool>(this, (bool value) => IsVisible = value));
+            EventCallback.Factory.Create<bool>(this, (bool value) => { IsVisible = value; return IsVisibleChanged.InvokeAsync(value); }));
         builder.AddAttribute(4, "TitleContent", (RenderFragment)(title =>
         {
             title.OpenComponent<MudStack>(5);

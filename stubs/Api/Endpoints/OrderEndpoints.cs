@@ -14,8 +14,8 @@ namespace WelbeRa.Stubs.Api.Endpoints;
 
 public static class OrderEndpoints
 {
-    private static readonly DeliveryState[] OnTheWay = [DeliveryState.PickedUp, DeliveryState.InTransit];
-    private static readonly DeliveryState[] WithDriver = [DeliveryState.Assigned, DeliveryState.Accepted, .. OnTheWay];
+    private static readonly DeliveryStatus[] OnTheWay = [DeliveryStatus.PickedUp, DeliveryStatus.InTransit];
+    private static readonly DeliveryStatus[] WithDriver = [DeliveryStatus.Assigned, DeliveryStatus.Accepted, .. OnTheWay];
 
     public static void Map(WebApplication app, Store s, Kitchen kitchen)
     {
@@ -293,25 +293,25 @@ public static class OrderEndpoints
             var branchId = ctx.QGuid("branchId");
             var list = s.Assignments.Where(a => branchId is null || s.Orders.Any(o => o.Id == a.OrderId && o.BranchId == branchId)).ToList();
             var today = list.Where(a => DateOnly.FromDateTime(TimeZoneInfo.ConvertTimeFromUtc(a.CreatedOn, s.Tenant.TimeZone)) == s.Today).ToList();
-            var delivered = today.Where(a => a.State == DeliveryState.Delivered && a.DeliveredAt is not null).ToList();
-            List<DeliveryAssignmentDto> In(params DeliveryState[] states) =>
+            var delivered = today.Where(a => a.State == DeliveryStatus.Delivered && a.DeliveredAt is not null).ToList();
+            List<DeliveryAssignmentDto> In(params DeliveryStatus[] states) =>
                 list.Where(a => states.Contains(a.State)).OrderBy(a => a.CreatedOn).Select(a => AssignmentDto(s, a)).ToList();
             return new DeliveryDashboardDto
             {
-                PendingDeliveries = In(DeliveryState.Pending),
-                AssignedDeliveries = In(DeliveryState.Assigned, DeliveryState.Accepted),
+                PendingDeliveries = In(DeliveryStatus.Pending),
+                AssignedDeliveries = In(DeliveryStatus.Assigned, DeliveryStatus.Accepted),
                 InTransitDeliveries = In(OnTheWay),
                 AvailableDrivers = s.Drivers.Select(d => DriverDto(s, d)).Where(d => d.IsActive && d.Status == DriverStatus.Available).ToList(),
                 Stats = new DeliveryStatsDto
                 {
                     TotalDeliveriesToday = today.Count, DeliveredToday = delivered.Count,
-                    FailedToday = today.Count(a => a.State == DeliveryState.Failed),
-                    PendingCount = list.Count(a => a.State == DeliveryState.Pending),
-                    AssignedCount = list.Count(a => a.State is DeliveryState.Assigned or DeliveryState.Accepted),
+                    FailedToday = today.Count(a => a.State == DeliveryStatus.Failed),
+                    PendingCount = list.Count(a => a.State == DeliveryStatus.Pending),
+                    AssignedCount = list.Count(a => a.State is DeliveryStatus.Assigned or DeliveryStatus.Accepted),
                     InTransitCount = list.Count(a => OnTheWay.Contains(a.State)),
                     AverageDeliveryTimeMinutes = delivered.Count == 0 ? 0
                         : Math.Round(delivered.Average(a => (a.DeliveredAt!.Value - (a.AssignedAt ?? a.CreatedOn)).TotalMinutes), 1),
-                    DeliveriesByStatus = list.GroupBy(a => Store.As<DeliveryStatus>(a.State)).ToDictionary(g => g.Key, g => g.Count())
+                    DeliveriesByStatus = list.GroupBy(a => a.State).ToDictionary(g => g.Key, g => g.Count())
                 }
             };
         }));
@@ -326,12 +326,12 @@ public static class OrderEndpoints
             if (order.Type != OrderType.Delivery) throw new Refusal(Pos.OrderNotDelivery, $"Order {order.Number} is not a delivery order.");
             if (!order.IsLive) throw new Refusal(Pos.OrderCancelled, $"Order {order.Number} was cancelled.");
             NotCompleted(order);
-            if (s.Assignments.Any(a => a.OrderId == order.Id && a.State is not DeliveryState.Failed))
+            if (s.Assignments.Any(a => a.OrderId == order.Id && a.State is not DeliveryStatus.Failed))
                 throw new Refusal(Conflict, $"Order {order.Number} already has a delivery assignment.", 409);
             var a = new Assignment
             {
                 Id = Guid.NewGuid(), OrderId = order.Id, ZoneId = req.ZoneId, Fee = req.DeliveryFee, Notes = req.Notes,
-                State = DeliveryState.Pending, CreatedOn = s.Now, CreatedBy = ctx.Me().UserId
+                State = DeliveryStatus.Pending, CreatedOn = s.Now, CreatedBy = ctx.Me().UserId
             };
             s.Assignments.Add(a);
             return AssignmentDto(s, a);
@@ -342,23 +342,23 @@ public static class OrderEndpoints
             var a = FindAssignment(s, id);
             if (req.DeliveryAssignmentId != Guid.Empty && req.DeliveryAssignmentId != id)
                 throw Refusal.Invalid("deliveryAssignmentId", "The assignment id in the URL does not match the body.");
-            if (a.State is DeliveryState.Delivered or DeliveryState.Failed) throw Finalized();
+            if (a.State is DeliveryStatus.Delivered or DeliveryStatus.Failed) throw Finalized();
             if (OnTheWay.Contains(a.State)) throw new Refusal(Pos.DeliveryNotPending, "The order is already on its way.");
             var driver = s.Drivers.FirstOrDefault(d => d.Id == req.DriverId) ?? throw Refusal.NotFound("The driver");
             if (!driver.IsActive) throw new Refusal(Pos.DriverNotActive, $"{driver.FullName} is not an active driver.");
             if (driver.OffDuty) throw new Refusal(Pos.DriverNotAvailable, $"{driver.FullName} is off duty.");
-            (a.DriverId, a.State, a.AssignedAt, a.LastModifiedOn) = (driver.Id, DeliveryState.Assigned, s.Now, s.Now);
+            (a.DriverId, a.State, a.AssignedAt, a.LastModifiedOn) = (driver.Id, DeliveryStatus.Assigned, s.Now, s.Now);
             return AssignmentDto(s, a);
         }));
 
         app.MapPost(Base + "/{id:guid}/picked-up", (Guid id) => s.Bare(() =>
         {
             var a = FindAssignment(s, id);
-            if (a.State is DeliveryState.Delivered or DeliveryState.Failed) throw Finalized();
-            if (a.State is not (DeliveryState.Assigned or DeliveryState.Accepted))
-                throw new Refusal(a.State == DeliveryState.Pending ? Pos.DeliveryNotAssigned : Pos.DeliveryNotReadyForPickup,
-                    a.State == DeliveryState.Pending ? "No driver has been assigned yet." : "The order has already been picked up.");
-            (a.State, a.PickedUpAt, a.LastModifiedOn) = (DeliveryState.PickedUp, s.Now, s.Now);
+            if (a.State is DeliveryStatus.Delivered or DeliveryStatus.Failed) throw Finalized();
+            if (a.State is not (DeliveryStatus.Assigned or DeliveryStatus.Accepted))
+                throw new Refusal(a.State == DeliveryStatus.Pending ? Pos.DeliveryNotAssigned : Pos.DeliveryNotReadyForPickup,
+                    a.State == DeliveryStatus.Pending ? "No driver has been assigned yet." : "The order has already been picked up.");
+            (a.State, a.PickedUpAt, a.LastModifiedOn) = (DeliveryStatus.PickedUp, s.Now, s.Now);
             SetStatus(s, kitchen, FindOrder(s, a.OrderId), OrderStatus.OutForDelivery);
             return AssignmentDto(s, a);
         }));
@@ -368,7 +368,7 @@ public static class OrderEndpoints
             var a = FindAssignment(s, id);
             if (!OnTheWay.Contains(a.State))
                 throw new Refusal(Pos.DeliveryNotDeliverable, "Only an order that has been picked up can be delivered.");
-            (a.State, a.DeliveredAt, a.LastModifiedOn) = (DeliveryState.Delivered, s.Now, s.Now);
+            (a.State, a.DeliveredAt, a.LastModifiedOn) = (DeliveryStatus.Delivered, s.Now, s.Now);
             SetStatus(s, kitchen, FindOrder(s, a.OrderId), OrderStatus.Completed);
             return AssignmentDto(s, a);
         }));
@@ -409,7 +409,7 @@ public static class OrderEndpoints
         return new DeliveryAssignmentDto
         {
             Id = a.Id, CreatedBy = a.CreatedBy, CreatedOn = a.CreatedOn, LastModifiedOn = a.LastModifiedOn, OrderId = a.OrderId,
-            DriverId = a.DriverId, ZoneId = a.ZoneId, Status = Store.As<DeliveryStatus>(a.State), AssignedAt = a.AssignedAt,
+            DriverId = a.DriverId, ZoneId = a.ZoneId, Status = a.State, AssignedAt = a.AssignedAt,
             PickedUpAt = a.PickedUpAt, DeliveredAt = a.DeliveredAt, FailedAt = a.FailedAt, FailureReason = a.FailureReason,
             Notes = a.Notes, ActualDeliveryFee = a.Fee ?? o.DeliveryCharge, OrderNumber = o.Number, CustomerName = customer?.FullName,
             CustomerPhone = customer?.PhoneNumber, DeliveryAddress = address is null ? null : string.Join(", ",
