@@ -226,6 +226,8 @@ public class Branch
     public string? ContactEmail { get; set; }
     public bool IsActive { get; set; } = true;
     public bool TracksInventory { get; set; }
+    public bool IsDeliverySupported { get; set; }
+    public bool IsPickupSupported { get; set; }
     public bool IsDefault { get; set; }
     public bool KitchenDisplay { get; set; }
     public List<FloatDenominationItemDto> FloatDenominations { get; set; } = [];

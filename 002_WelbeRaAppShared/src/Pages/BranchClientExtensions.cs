@@ -21,6 +21,8 @@ public static class BranchClientExtensions
             Name = b.Name,
             Address = b.Address,
             ManagerName = b.ContactPerson,
+            IsDeliverySupported = b.IsDeliverySupported,
+            IsPickupSupported = b.IsPickupSupported,
             IsActive = b.IsActive
         }).ToList();
     }
@@ -33,6 +35,8 @@ public static class BranchClientExtensions
             Name = branch.Name,
             Address = branch.Address,
             ContactPerson = branch.ManagerName,
+            IsDeliverySupported = branch.IsDeliverySupported,
+            IsPickupSupported = branch.IsPickupSupported,
             IsActive = branch.IsActive
         }));
     }
@@ -59,7 +63,9 @@ public static class BranchClientExtensions
             ContactPhone = current.ContactPhone,
             ContactEmail = current.ContactEmail,
             IsActive = branch.IsActive,
-            TracksInventory = current.TracksInventory
+            TracksInventory = current.TracksInventory,
+            IsDeliverySupported = branch.IsDeliverySupported,
+            IsPickupSupported = branch.IsPickupSupported
         }));
     }
 

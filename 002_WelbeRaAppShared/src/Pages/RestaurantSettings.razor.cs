@@ -468,7 +468,9 @@ public class RestaurantSettings : ComponentBase
             ContactPhone = branchInfo.ContactPhone,
             ContactEmail = branchInfo.ContactEmail,
             IsActive = branchInfo.IsActive,
-            TracksInventory = branchInfo.TracksInventory
+            TracksInventory = branchInfo.TracksInventory,
+            IsDeliverySupported = branchInfo.IsDeliverySupported,
+            IsPickupSupported = branchInfo.IsPickupSupported
         };
 
         // The id is passed both in the route and in the body, and both come from the same loaded

@@ -116,6 +116,7 @@ public static class AuthEndpoints
                 (edit.Name, edit.Code, edit.BranchType, edit.Description, edit.Address, edit.City, edit.State, edit.Country, edit.PostalCode);
             (b.ContactPerson, b.ContactPhone, b.ContactEmail, b.IsActive, b.TracksInventory) =
                 (edit.ContactPerson, edit.ContactPhone, edit.ContactEmail, edit.IsActive, edit.TracksInventory);
+            (b.IsDeliverySupported, b.IsPickupSupported) = (edit.IsDeliverySupported, edit.IsPickupSupported);
             return ToDto(b);
         }));
 

@@ -10,4 +10,6 @@ public class CreateBranchRequest
     public string? Address { get; set; }
     public string? ContactPerson { get; set; }
     public bool IsActive { get; set; }
+    public bool IsDeliverySupported { get; set; }
+    public bool IsPickupSupported { get; set; }
 }

@@ -22,4 +22,6 @@ public class UpdateBranchRequest
     public string? ContactEmail { get; set; }
     public bool IsActive { get; set; }
     public bool TracksInventory { get; set; }
+    public bool IsDeliverySupported { get; set; }
+    public bool IsPickupSupported { get; set; }
 }
