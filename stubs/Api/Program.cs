@@ -33,5 +33,6 @@ CashEndpoints.Map(app, store);
 OrderEndpoints.Map(app, store, kitchen);
 SettingsEndpoints.Map(app, store);
 ExpenseEndpoints.Map(app, store);
+DayEndpoints.Map(app, store);
 
 app.Run();

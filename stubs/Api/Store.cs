@@ -284,6 +284,9 @@ public class BusinessDay
     public string? ClosingNotes { get; set; }
     public string? ManagerNotes { get; set; }
     public Guid? ApprovedBy { get; set; }
+    public decimal OpeningCashBalance { get; set; }
+    public decimal? ActualFloatAmount { get; set; }
+    public string? FloatDiscrepancyNotes { get; set; }
 }
 
 /// <summary>One drawer session: a register opened with a float and, later, counted and closed.</summary>

@@ -101,7 +101,7 @@ public static class CashEndpoints
     public static string DayNumber(Store s, BusinessDay d) => $"{s.BranchById(d.BranchId)?.Code ?? "BR"}-{d.BusinessDate:yyyyMMdd}";
 
     /// <summary>The day's sales from its orders, its cash from its drawers.</summary>
-    private static BusinessDayDto DayDto(Store s, BusinessDay d)
+    public static BusinessDayDto DayDto(Store s, BusinessDay d)
     {
         var orders = s.OrdersOf(d).ToList();
         var live = orders.Where(o => o.IsLive).ToList();
@@ -172,16 +172,7 @@ public static class CashEndpoints
         app.MapGet(Base + "/{id:guid}", (HttpContext ctx, Guid id) => s.Env(() =>
         {
             var d = s.Drawers.FirstOrDefault(x => x.Id == id) ?? throw Refusal.NotFound("The cash drawer");
-            var withExpected = ctx.QBool("includeExpectedAmount") ?? true;
-            return new CashDrawerDto
-            {
-                Id = d.Id, Name = d.Name, RegisterId = d.RegisterId, Description = d.Description, Status = d.Status,
-                AssignedEmployeeId = d.AssignedEmployeeId, AssignedEmployeeName = s.NameOf(d.AssignedEmployeeId),
-                OpenedAt = d.OpenedAt, ClosedAt = d.ClosedAt, OpenedBy = d.OpenedBy, OpenedByName = s.NameOf(d.OpenedBy),
-                ClosedBy = d.ClosedBy, ClosedByName = s.NameOf(d.ClosedBy), StartingAmount = d.StartingAmount,
-                ExpectedAmount = withExpected ? s.Expected(d) : 0, ActualAmount = d.ActualAmount ?? 0, Variance = s.Variance(d),
-                Notes = d.Notes, ClosingNotes = d.ClosingNotes, CreatedOn = d.CreatedOn, LastModifiedOn = d.LastModifiedOn
-            };
+            return DrawerDto(s, d, ctx.QBool("includeExpectedAmount") ?? true);
         }));
 
         // The app's "drop" takes cash out of the drawer and its "add cash" posts a pickup; its
@@ -221,6 +212,16 @@ public static class CashEndpoints
         if (s.CheckPin(m, pin) is { IsValid: false } check) throw new Refusal(Pos.ManagerNotAuthorised, check.ErrorMessage!);
         return m;
     }
+
+    public static CashDrawerDto DrawerDto(Store s, Drawer d, bool withExpected = true) => new()
+    {
+        Id = d.Id, Name = d.Name, RegisterId = d.RegisterId, Description = d.Description, Status = d.Status,
+        AssignedEmployeeId = d.AssignedEmployeeId, AssignedEmployeeName = s.NameOf(d.AssignedEmployeeId),
+        OpenedAt = d.OpenedAt, ClosedAt = d.ClosedAt, OpenedBy = d.OpenedBy, OpenedByName = s.NameOf(d.OpenedBy),
+        ClosedBy = d.ClosedBy, ClosedByName = s.NameOf(d.ClosedBy), StartingAmount = d.StartingAmount,
+        ExpectedAmount = withExpected ? s.Expected(d) : 0, ActualAmount = d.ActualAmount ?? 0, Variance = s.Variance(d),
+        Notes = d.Notes, ClosingNotes = d.ClosingNotes, CreatedOn = d.CreatedOn, LastModifiedOn = d.LastModifiedOn
+    };
 
     private static CashDrawerListDto ListDto(Store s, Drawer d) => new()
     {
