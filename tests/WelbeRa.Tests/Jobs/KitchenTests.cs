@@ -36,7 +36,7 @@ public class KitchenTests(AppFixture app)
     }
 
     /// <summary>Waits for what arrives off the render loop: the hub connection, printer jobs.</summary>
-    private static async Task Until(Func<bool> done)
+    internal static async Task Until(Func<bool> done)
     {
         for (var i = 0; i < 100 && !done(); i++)
             await Task.Delay(100);
