@@ -17,7 +17,7 @@ namespace WelbeRa.App.Shared.Pages;
 /// </summary>
 [Layout(typeof(MainLayout))]
 [Route("/pos/end-of-day")]
-public class EndOfDay : ComponentBase
+public class EndOfDay : DayPage
 {
     [Inject] private ISnackbar Snackbar { get; set; } = null!;
     [Inject] private PosSetupService PosSetupService { get; set; } = null!;
@@ -29,10 +29,6 @@ public class EndOfDay : ComponentBase
     [Inject] private AuthService AuthService { get; set; } = null!;
     [Inject] private NavigationManager Navigation { get; set; } = null!;
 
-    private bool isLoading = true;
-    private bool isBusy;
-    private string currencySymbol = "$";
-    private string? errorMessage;
     private BusinessDayDto? day;
     private ZReportDto? report;
     private decimal actualCash;
@@ -111,36 +107,9 @@ public class EndOfDay : ComponentBase
     private void Printed(PrintResult result, string done) =>
         Snackbar.Add(result.Success ? done : result.ErrorMessage ?? "Printing failed.", result.Success ? Severity.Success : Severity.Error);
 
-    private async Task RunAsync(Func<Task> action)
-    {
-        isBusy = true;
-        errorMessage = null;
-        try
-        {
-            await action();
-        }
-        catch (Exception ex)
-        {
-            errorMessage = ex.Message;
-        }
-        isBusy = false;
-    }
-
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        builder.OpenComponent<MudPaper>(0);
-        builder.AddComponentParameter(1, "Elevation", 2);
-        builder.AddComponentParameter(2, "Class", "pa-6");
-        builder.AddComponentParameter(3, "Style", "max-width: 550px; margin: auto;");
-        builder.AddComponentParameter(4, "ChildContent", (RenderFragment)(paper =>
-        {
-            paper.OpenComponent<MudStack>(0);
-            paper.AddComponentParameter(1, "Spacing", 3);
-            paper.AddComponentParameter(2, "ChildContent", (RenderFragment)RenderContent);
-            paper.CloseComponent();
-        }));
-        builder.CloseComponent();
-
+        base.BuildRenderTree(builder);
         builder.OpenComponent<ManagerPinDialog>(5);
         builder.AddComponentParameter(6, "Title", "Close Business Day");
         builder.AddComponentParameter(7, "Message", "Select a manager and enter their PIN to close the business day.");
@@ -150,34 +119,27 @@ public class EndOfDay : ComponentBase
         builder.CloseComponent();
     }
 
-    private void RenderContent(RenderTreeBuilder builder)
-    {
-        PageParts.Text(builder, 0, Typo.h5, "End of day");
-        if (isLoading)
-        {
-            builder.OpenComponent<MudProgressCircular>(1);
-            builder.AddComponentParameter(2, "Indeterminate", true);
-            builder.CloseComponent();
-            return;
-        }
+    protected override string Title => "End of day";
 
-        PageParts.Error(builder, 3, errorMessage);
+    protected override void RenderContent(RenderTreeBuilder builder)
+    {
+        Error(builder, 3, errorMessage);
         if (day == null)
         {
-            PageParts.Text(builder, 4, Typo.body1, "No business day is open at this branch.");
+            Text(builder, 4, Typo.body1, "No business day is open at this branch.");
             return;
         }
 
-        PageParts.Text(builder, 5, Typo.subtitle1, $"{day.DayNumber} · {day.BusinessDate:dd/MM/yyyy}");
+        Text(builder, 5, Typo.subtitle1, $"{day.DayNumber} · {day.BusinessDate:dd/MM/yyyy}");
         if (report != null)
         {
-            PageParts.Text(builder, 6, Typo.body1, $"Orders: {report.TotalOrders}");
-            PageParts.Text(builder, 7, Typo.body1, $"Net sales: {currencySymbol}{report.NetSales:0.000}");
-            PageParts.Text(builder, 8, Typo.body1, $"Expected cash: {currencySymbol}{report.CashReconciliation.ExpectedClosingCash:0.000}");
+            Text(builder, 6, Typo.body1, $"Orders: {report.TotalOrders}");
+            Text(builder, 7, Typo.body1, $"Net sales: {currencySymbol}{report.NetSales:0.000}");
+            Text(builder, 8, Typo.body1, $"Expected cash: {currencySymbol}{report.CashReconciliation.ExpectedClosingCash:0.000}");
         }
-        PageParts.Button(this, builder, 9, "Print X report", isBusy, () => RunAsync(PrintXReportAsync));
-        PageParts.Amount(this, builder, 10, "Counted cash", actualCash, value => actualCash = value);
-        PageParts.Button(this, builder, 11, "Close business day", isBusy, () =>
+        Button(builder, 9, "Print X report", isBusy, () => RunAsync(PrintXReportAsync));
+        Amount(builder, 10, "Counted cash", actualCash, value => actualCash = value);
+        Button(builder, 11, "Close business day", isBusy, () =>
         {
             showManagerPinDialog = true;
             return Task.CompletedTask;
