@@ -44,6 +44,7 @@ public class Store
     public ReceiptSettingsDto ReceiptSettings { get; set; } = new();
     public PosTenantSettingDto TenantSettings { get; set; } = new();
     public List<Device> Devices { get; set; } = [];
+    public List<WelbeRa.Shared.Models.POS.Delivery.DriverCashSettlementDto> Settlements { get; set; } = [];
     [JsonIgnore] public HashSet<Guid> AppliedSyncEntries { get; } = [];
     [JsonIgnore] public HashSet<string> UsedRefreshTokens { get; } = [];
 

@@ -39,6 +39,9 @@ namespace WelbeRa.App.Shared.Pages
         [Inject]
         private NavigationManager Navigation { get; set; } = null!;
 
+        [Inject]
+        private WelbeRa.App.Shared.Services.Printing.IKitchenAutoPrintService AutoPrint { get; set; } = null!;
+
         private bool isDarkMode => ThemeService.IsDarkMode;
 
         protected override async Task OnInitializedAsync()
@@ -88,7 +91,8 @@ namespace WelbeRa.App.Shared.Pages
                 // Clear all POS configuration
                 await PosConfig.ClearConfigAsync();
                 
-                // Logout to clear auth tokens
+                // Logout to clear auth tokens; kitchen printing starts again for the branch chosen next
+                await AutoPrint.StopAsync();
                 await AuthService.LogoutAsync();
                 
                 // Navigate to POS setup for fresh configuration
@@ -102,6 +106,7 @@ namespace WelbeRa.App.Shared.Pages
 
         private async Task Logout()
         {
+            await AutoPrint.StopAsync();
             await AuthService.LogoutAsync();
             Navigation.NavigateTo("/login", forceLoad: true);
         }

@@ -10,8 +10,7 @@ public class LayoutService
 
     private const string SidebarStateKey = "sidebar-collapsed";
     /// <summary>
-    /// Used only in the width rule stated by the Force methods' summaries; nothing in this class
-    /// reads it.
+    /// The width rule stated by the Force methods' summaries, applied by InitializeAsync.
     /// </summary>
     private const int DesktopMinWidth = 1024;
 
@@ -44,6 +43,8 @@ public class LayoutService
         }
 
         _isInitialized = true;
+        // A window no wider than DesktopMinWidth gets the mobile layout; an unknown width (0) keeps desktop.
+        if (screenWidth > 0 && screenWidth <= DesktopMinWidth) ForceMobileMode();
         OnLayoutChanged?.Invoke();
     }
 

@@ -119,7 +119,7 @@ public static class ExpenseEndpoints
         }));
     }
 
-    private static DateOnly Day(HttpContext ctx, string key) =>
+    internal static DateOnly Day(HttpContext ctx, string key) =>
         ctx.QDate(key) is { } d ? DateOnly.FromDateTime(d) : throw Refusal.Invalid(key, $"The {key} is required.");
 
     private static Drawer OpenDrawer(Store s, Guid drawerId, decimal amount, string field)

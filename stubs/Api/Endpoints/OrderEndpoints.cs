@@ -12,7 +12,7 @@ using static WelbeRa.Shared.Models.Common.ApiErrorCodes;
 
 namespace WelbeRa.Stubs.Api.Endpoints;
 
-public static class OrderEndpoints
+public static partial class OrderEndpoints
 {
     private static readonly DeliveryStatus[] OnTheWay = [DeliveryStatus.PickedUp, DeliveryStatus.InTransit];
     private static readonly DeliveryStatus[] WithDriver = [DeliveryStatus.Assigned, DeliveryStatus.Accepted, .. OnTheWay];
@@ -31,6 +31,7 @@ public static class OrderEndpoints
 
         MapSync(app, s, kitchen);
         MapDelivery(app, s, kitchen);
+        MapSettlement(app, s);
 
         app.MapGet("api/pos/customers/{id:guid}", (Guid id) => s.Bare(() =>
         {

@@ -48,7 +48,10 @@ public class WindowsAppUpdateService : IAppUpdateService
 
     public bool IsSupported => _manager != null;
 
-    public string? CurrentVersion => _manager?.CurrentVersion?.ToString();
+    /// <summary>
+    /// Velopack's version once installed by it; before that, the app assembly's own version.
+    /// </summary>
+    public string? CurrentVersion => _manager?.CurrentVersion?.ToString() ?? GetType().Assembly.GetName().Version?.ToString();
 
     public string? PendingVersion { get; private set; }
 
