@@ -5,6 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 using WelbeRa.App.Shared.Components;
 using WelbeRa.App.Shared.Models.SignalR;
 using WelbeRa.App.Shared.Pages;
+using WelbeRa.App.Shared.Services;
 using WelbeRa.App.Shared.Services.Printing;
 using WelbeRa.App.Shared.Services.SignalR;
 using WelbeRa.Shared.Contracts.Enums.POS;
@@ -132,5 +133,37 @@ public class KitchenTests(AppFixture app)
         hub.OnOrderAppearedInKitchen -= Heard;
 
         Assert.DoesNotContain(app.Printer.Texts, t => t.Contains($"Order: {whileOff}") || t.Contains($"Order: {posNotChosen}"));
+    }
+    [Fact]
+    public async Task After_a_logout_the_next_sign_in_prints_the_kitchen_tickets_of_the_branch_then_chosen()
+    {
+        // As at the program's start, the service is not running; a first session on Sharq Express
+        // starts it there and ends with the sidebar's logout.
+        var autoPrint = app.App.Services.GetRequiredService<IKitchenAutoPrintService>();
+        await autoPrint.StopAsync();
+        await autoPrint.SetAutoPrintEnabledAsync(true);
+        try
+        {
+            await using (var first = app.Render())
+            {
+                await app.SignInAsync(first);
+                await first.Services.GetRequiredService<PosConfigurationService>()
+                    .SaveBranchConfigAsync(Guid.Parse("b1000000-0000-4000-8000-000000000002"), "Sharq Express", "KD", "KWD");
+                var layout = first.Render<MainLayout>();
+                await Until(() => autoPrint.IsRunning);
+                await layout.InvokeAsync(() => layout.Find(".logout-item").ClickAsync(new()));
+            }
+
+            await using var ui = app.Render();
+            await app.SignInAsync(ui);
+            ui.Render<MainLayout>();
+            await Until(() => autoPrint.IsRunning);
+            var number = await SendToKitchenAsync(await app.ApiAsAsync("cashier@demo.welbera.test", "Cashier#2025"));
+            await Until(() => app.Printer.Texts.Any(t => t.Contains($"Order: {number}")));
+        }
+        finally
+        {
+            await autoPrint.SetAutoPrintEnabledAsync(false);
+        }
     }
 }
