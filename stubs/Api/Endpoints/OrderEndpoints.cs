@@ -90,9 +90,9 @@ public static partial class OrderEndpoints
         }).ToList()
     };
 
-    private static Order FindOrder(Store s, Guid id) => s.Orders.FirstOrDefault(o => o.Id == id) ?? throw Refusal.NotFound("The order");
+    internal static Order FindOrder(Store s, Guid id) => s.Orders.FirstOrDefault(o => o.Id == id) ?? throw Refusal.NotFound("The order");
 
-    private static void SetStatus(Store s, Kitchen kitchen, Order o, OrderStatus status)
+    internal static void SetStatus(Store s, Kitchen kitchen, Order o, OrderStatus status)
     {
         (o.Status, o.LastModifiedOn) = (status, s.Now);
         if (status == OrderStatus.Completed) o.CompletedAt = s.Now;
@@ -232,7 +232,7 @@ public static partial class OrderEndpoints
         }
     }
 
-    private static void NotCompleted(Order o)
+    internal static void NotCompleted(Order o)
     {
         if (o.Status == OrderStatus.Completed) throw new Refusal(Pos.OrderAlreadyCompleted, $"Order {o.Number} is already completed.");
     }

@@ -3,6 +3,7 @@ using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.Sdk.Services.POS;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Orders;
+using WelbeRa.Shared.Models.POS.PaymentMethods;
 using WelbeRa.Shared.Models.POS.Printing;
 using WelbeRa.Shared.Models.POS.Settings;
 
@@ -44,6 +45,11 @@ public class BranchDataCache
     public Task<Stored<List<OrderDto>>?> GetActiveOrdersAsync(Guid branchId) =>
         FetchAsync<IOrderClient, List<OrderDto>>(SnapshotKeys.ActiveOrders(branchId),
             client => client.GetActiveOrdersAsync(branchId));
+
+    /// <summary>The payment methods the branch accepts.</summary>
+    public Task<Stored<List<PaymentMethodDto>>?> GetPaymentMethodsAsync(Guid branchId) =>
+        FetchAsync<IPaymentMethodClient, List<PaymentMethodDto>>(SnapshotKeys.PaymentMethods(branchId),
+            client => client.GetActiveAsync());
 
     /// <summary>
     /// The SDK clients are scoped, so each read takes its client from a scope of its own.

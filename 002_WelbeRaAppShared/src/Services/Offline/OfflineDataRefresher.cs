@@ -65,6 +65,7 @@ public sealed class OfflineDataRefresher
             await _branchData.GetReceiptSettingsAsync(branchId);
             await _branchData.GetTenantSettingsAsync(branchId);
             await _branchData.GetActiveOrdersAsync(branchId);
+            await _branchData.GetPaymentMethodsAsync(branchId);
         }
         catch (Exception ex)
         {
