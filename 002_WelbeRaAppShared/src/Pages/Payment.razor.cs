@@ -14,7 +14,7 @@ namespace WelbeRa.App.Shared.Pages;
 
 /// <summary>
 /// Takes payment for one order, whole or split into parts, or voids it. An order with changes
-/// still held on the till (or any order while the API cannot be reached) is paid and voided
+/// still held on the till, and any order while the API cannot be reached, is paid and voided
 /// through <see cref="OfflineOrderBook"/>; any other through the server.
 /// </summary>
 [Layout(typeof(MainLayout))]
@@ -37,7 +37,9 @@ public partial class Payment
 
     bool isLoading = true;
     bool isPaying;
+    /// <summary>The order has changes held on this till that the server has not had yet.</summary>
     bool onTill;
+    bool Offline => onTill || !Connectivity.IsApiReachable;
     OrderDto? order;
     List<PaymentMethodDto> methods = new();
     PaymentMethodDto? method;
@@ -87,9 +89,10 @@ public partial class Payment
         errorMessage = null;
         try
         {
-            if (onTill)
+            if (Offline)
             {
                 order = await OfflineOrders.TakePaymentAsync(order, method, amount);
+                onTill = true;
             }
             else
             {
@@ -143,9 +146,10 @@ public partial class Payment
 
         try
         {
-            if (onTill)
+            if (Offline)
             {
                 order = await OfflineOrders.CancelOrderAsync(order, result.Reason);
+                onTill = true;
             }
             else
             {

@@ -54,7 +54,7 @@ public class KitchenTests(AppFixture app)
         (await api.GetFromJsonAsync<Result<KdsSettingsDto>>(Kds))!.Data!.EnableKitchenDisplay;
 
     /// <summary>Another till at the branch sends an order to the kitchen through the sync batch.</summary>
-    private static async Task<string> SendToKitchenAsync(HttpClient till)
+    internal static async Task<string> SendToKitchenAsync(HttpClient till, decimal quantity = 2)
     {
         var device = await (await till.PostAsJsonAsync("api/pos/devices/register", new RegisterPosDeviceRequest
         {
@@ -78,7 +78,7 @@ public class KitchenTests(AppFixture app)
                         Items = [new PosSyncOrderLine
                         {
                             Id = Guid.NewGuid(), MenuItemId = Guid.Parse("1e000000-0000-4000-8000-000000000003"),
-                            Quantity = 2, UnitPrice = 2.75m, Notes = "no onion"
+                            Quantity = quantity, UnitPrice = 2.75m, Notes = "no onion"
                         }]
                     }
                 }
