@@ -33,6 +33,7 @@ CashEndpoints.Map(app, store);
 OrderEndpoints.Map(app, store, kitchen);
 SettingsEndpoints.Map(app, store);
 ExpenseEndpoints.Map(app, store);
+PaymentEndpoints.Map(app, store, kitchen);
 DayEndpoints.Map(app, store);
 
 app.Run();
