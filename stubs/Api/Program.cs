@@ -33,5 +33,6 @@ CashEndpoints.Map(app, store);
 OrderEndpoints.Map(app, store, kitchen);
 SettingsEndpoints.Map(app, store);
 ExpenseEndpoints.Map(app, store);
+OrderTakingEndpoints.Map(app, store, kitchen);
 
 app.Run();

@@ -44,6 +44,7 @@ public class Store
     public ReceiptSettingsDto ReceiptSettings { get; set; } = new();
     public PosTenantSettingDto TenantSettings { get; set; } = new();
     public List<Device> Devices { get; set; } = [];
+    public List<Table> Tables { get; set; } = [];
     [JsonIgnore] public HashSet<Guid> AppliedSyncEntries { get; } = [];
     [JsonIgnore] public HashSet<string> UsedRefreshTokens { get; } = [];
 
@@ -647,4 +648,14 @@ public class Device
     public DateTime? OfflineSince { get; set; }
     public DateTime? LastHeartbeatAt { get; set; }
     public string Code => $"T{Number}";
+}
+
+public class Table
+{
+    public Guid Id { get; set; }
+    public Guid BranchId { get; set; }
+    public string Name { get; set; } = "";
+    public string? SectionName { get; set; }
+    public int Capacity { get; set; }
+    public int DisplayOrder { get; set; }
 }

@@ -89,7 +89,7 @@ public static class OrderEndpoints
         }).ToList()
     };
 
-    private static Order FindOrder(Store s, Guid id) => s.Orders.FirstOrDefault(o => o.Id == id) ?? throw Refusal.NotFound("The order");
+    internal static Order FindOrder(Store s, Guid id) => s.Orders.FirstOrDefault(o => o.Id == id) ?? throw Refusal.NotFound("The order");
 
     private static void SetStatus(Store s, Kitchen kitchen, Order o, OrderStatus status)
     {
@@ -231,13 +231,13 @@ public static class OrderEndpoints
         }
     }
 
-    private static void NotCompleted(Order o)
+    internal static void NotCompleted(Order o)
     {
         if (o.Status == OrderStatus.Completed) throw new Refusal(Pos.OrderAlreadyCompleted, $"Order {o.Number} is already completed.");
     }
 
     /// <summary>An order reaches the kitchen the first time a ticket for it is sent.</summary>
-    private static void ToKitchen(Kitchen kitchen, Order o, DateTime at)
+    internal static void ToKitchen(Kitchen kitchen, Order o, DateTime at)
     {
         if (o.SentToKitchenAt is not null) return;
         o.SentToKitchenAt = at;
@@ -245,7 +245,7 @@ public static class OrderEndpoints
     }
 
     /// <summary>The till's price is kept; a price that differs from today's menu is reported back.</summary>
-    private static Line ToLine(Store s, PosSyncOrderLine l, DateTime? sentToKitchen, PosSyncEntryResult answer)
+    internal static Line ToLine(Store s, PosSyncOrderLine l, DateTime? sentToKitchen, PosSyncEntryResult answer)
     {
         var item = s.MenuItems.FirstOrDefault(m => m.Id == l.MenuItemId)
             ?? throw new Refusal(Pos.SyncEntryInvalid, "A line names a menu item that does not exist.");

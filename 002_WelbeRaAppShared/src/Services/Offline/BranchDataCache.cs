@@ -1,10 +1,12 @@
 using Microsoft.Extensions.DependencyInjection;
 using WelbeRa.Sdk.Interfaces.POS;
+using WelbeRa.Sdk.Interfaces.POS.Tables;
 using WelbeRa.Sdk.Services.POS;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Orders;
 using WelbeRa.Shared.Models.POS.Printing;
 using WelbeRa.Shared.Models.POS.Settings;
+using WelbeRa.Shared.Models.POS.Tables;
 
 namespace WelbeRa.App.Shared.Services.Offline;
 
@@ -39,6 +41,11 @@ public class BranchDataCache
     public Task<Stored<PosTenantSettingDto>?> GetTenantSettingsAsync(Guid branchId) =>
         FetchAsync<IPosTenantSettingsClient, PosTenantSettingDto>(SnapshotKeys.TenantSettings(branchId),
             client => client.GetSettingsAsync());
+
+    /// <summary>The branch's tables (the server answers for the signed-in branch).</summary>
+    public Task<Stored<List<TableDto>>?> GetTablesAsync(Guid branchId) =>
+        FetchAsync<ITableClient, List<TableDto>>(SnapshotKeys.Tables(branchId),
+            async client => (await client.GetAllAsync(pageSize: 100)).Map(page => page.Items));
 
     /// <summary>The branch's open orders.</summary>
     public Task<Stored<List<OrderDto>>?> GetActiveOrdersAsync(Guid branchId) =>

@@ -64,6 +64,7 @@ public sealed class OfflineDataRefresher
             await _branchData.GetPrintersAsync(branchId);
             await _branchData.GetReceiptSettingsAsync(branchId);
             await _branchData.GetTenantSettingsAsync(branchId);
+            await _branchData.GetTablesAsync(branchId);
             await _branchData.GetActiveOrdersAsync(branchId);
         }
         catch (Exception ex)

@@ -320,7 +320,7 @@ public class KitchenAutoPrintService : IKitchenAutoPrintService
                         Name = i.Name ?? string.Empty,
                         Quantity = (int)i.Quantity,
                         SpecialInstructions = i.Notes,
-                        Modifiers = new List<string>(),
+                        Modifiers = i.Modifiers?.Select(m => m.Name).ToList() ?? new List<string>(),
                         IsNew = true
                     })
                     .ToList() ?? new List<KitchenTicketItem>()

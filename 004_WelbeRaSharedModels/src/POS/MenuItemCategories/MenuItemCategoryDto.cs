@@ -6,5 +6,6 @@ namespace WelbeRa.Shared.Models.POS.MenuItemCategories;
 public class MenuItemCategoryDto
 {
     public Guid Id { get; set; }
+    public string Name { get; set; } = string.Empty;
     public int DisplayOrder { get; set; }
 }
