@@ -33,6 +33,7 @@ CashEndpoints.Map(app, store);
 OrderEndpoints.Map(app, store, kitchen);
 SettingsEndpoints.Map(app, store);
 ExpenseEndpoints.Map(app, store);
+PaymentEndpoints.Map(app, store, kitchen);
 OrderTakingEndpoints.Map(app, store, kitchen);
 
 app.Run();

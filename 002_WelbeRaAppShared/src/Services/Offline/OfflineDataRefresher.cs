@@ -66,6 +66,7 @@ public sealed class OfflineDataRefresher
             await _branchData.GetTenantSettingsAsync(branchId);
             await _branchData.GetTablesAsync(branchId);
             await _branchData.GetActiveOrdersAsync(branchId);
+            await _branchData.GetPaymentMethodsAsync(branchId);
         }
         catch (Exception ex)
         {
