@@ -35,5 +35,6 @@ SettingsEndpoints.Map(app, store);
 ExpenseEndpoints.Map(app, store);
 PaymentEndpoints.Map(app, store, kitchen);
 DayEndpoints.Map(app, store);
+OrderTakingEndpoints.Map(app, store, kitchen);
 
 app.Run();

@@ -238,7 +238,7 @@ public static partial class OrderEndpoints
     }
 
     /// <summary>An order reaches the kitchen the first time a ticket for it is sent.</summary>
-    private static void ToKitchen(Kitchen kitchen, Order o, DateTime at)
+    internal static void ToKitchen(Kitchen kitchen, Order o, DateTime at)
     {
         if (o.SentToKitchenAt is not null) return;
         o.SentToKitchenAt = at;
@@ -246,7 +246,7 @@ public static partial class OrderEndpoints
     }
 
     /// <summary>The till's price is kept; a price that differs from today's menu is reported back.</summary>
-    private static Line ToLine(Store s, PosSyncOrderLine l, DateTime? sentToKitchen, PosSyncEntryResult answer)
+    internal static Line ToLine(Store s, PosSyncOrderLine l, DateTime? sentToKitchen, PosSyncEntryResult answer)
     {
         var item = s.MenuItems.FirstOrDefault(m => m.Id == l.MenuItemId)
             ?? throw new Refusal(Pos.SyncEntryInvalid, "A line names a menu item that does not exist.");
