@@ -24,7 +24,7 @@ var store = Store.Load(builder.Configuration["SEED"] ?? Path.Combine(AppContext.
 
 var app = builder.Build();
 app.UseWebSockets();
-app.UseBearerTokens();
+app.UseBearerTokens(store);
 app.MapHub<KitchenHub>("/hubs/kitchen");
 
 var kitchen = app.Services.GetRequiredService<Kitchen>();

@@ -48,6 +48,11 @@ public class Store
     public List<Table> Tables { get; set; } = [];
     [JsonIgnore] public HashSet<Guid> AppliedSyncEntries { get; } = [];
     [JsonIgnore] public HashSet<string> UsedRefreshTokens { get; } = [];
+    /// <summary>
+    /// Sign-in sessions bound to the branch their terminal registered for: an email sign-in is for the
+    /// user's default branch until the terminal set up for another one registers.
+    /// </summary>
+    [JsonIgnore] public Dictionary<Guid, Guid> SessionBranches { get; } = [];
 
     /// <summary>Web JSON with enums by name, as the SDK's ApiClient writes and reads them.</summary>
     public static readonly JsonSerializerOptions Json = new(JsonSerializerDefaults.Web)

@@ -50,7 +50,7 @@ public static class AuthEndpoints
             var user = s.UserById(Guid.Parse((string)claims[ApplicationClaimTypes.UserId]!));
             if (user is null || !s.UsedRefreshTokens.Add((string)claims[ApplicationClaimTypes.Jti]!))
                 throw Denied("The refresh token has already been used.");
-            return SignIn(s, user, Guid.Parse((string)claims[ApplicationClaimTypes.BranchId]!));
+            return SignIn(s, user, Guid.Parse((string)claims[ApplicationClaimTypes.BranchId]!), Guid.Parse((string)claims["sid"]!));
         }));
 
         app.MapGet("api/identity/permissions/current-user", (HttpContext ctx) => s.Bare(() => Caller(s, ctx).PermissionSet.ToList()));
@@ -149,10 +149,11 @@ public static class AuthEndpoints
 
     private static Refusal Denied(string message, string code = ApiErrorCodes.Unauthorized) => new(code, message, 401);
 
-    private static AuthenticationResult SignIn(Store s, User user, Guid branchId)
+    private static AuthenticationResult SignIn(Store s, User user, Guid branchId, Guid? session = null)
     {
-        var (token, expiresAt) = Tokens.Issue(user, s.Tenant.Id, branchId, false, AccessLifetime);
-        var (refresh, _) = Tokens.Issue(user, s.Tenant.Id, branchId, true, RefreshLifetime);
+        var sid = session ?? Guid.NewGuid();
+        var (token, expiresAt) = Tokens.Issue(user, s.Tenant.Id, branchId, sid, false, AccessLifetime);
+        var (refresh, _) = Tokens.Issue(user, s.Tenant.Id, branchId, sid, true, RefreshLifetime);
         return new AuthenticationResult { Token = token, RefreshToken = refresh, ExpiresAt = expiresAt, Claims = Tokens.Claims(token) };
     }
 }

@@ -104,10 +104,12 @@ public static partial class OrderEndpoints
     private static void MapSync(WebApplication app, Store s, Kitchen kitchen)
     {
         // A device is numbered in the order it first registers; its code prefixes its order numbers.
-        app.MapPost("api/pos/devices/register", (RegisterPosDeviceRequest req) => s.Bare(() =>
+        app.MapPost("api/pos/devices/register", (HttpContext ctx, RegisterPosDeviceRequest req) => s.Bare(() =>
         {
             if (req.DeviceKey == Guid.Empty) throw Refusal.Invalid("deviceKey", "The device key is required.");
             if (s.BranchById(req.BranchId) is null) throw Refusal.NotFound("The branch");
+            if (s.UserById(ctx.Me().UserId)?.BranchIds.Contains(req.BranchId) == true)
+                s.SessionBranches[ctx.Me().Session] = req.BranchId;
             var d = s.Devices.FirstOrDefault(x => x.DeviceKey == req.DeviceKey);
             if (d is null)
                 s.Devices.Add(d = new Device { Id = Guid.NewGuid(), DeviceKey = req.DeviceKey, Number = s.Devices.Count + 1 });

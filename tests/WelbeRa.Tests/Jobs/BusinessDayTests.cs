@@ -31,7 +31,8 @@ public class BusinessDayTests(AppFixture app)
     {
         await using var ui = app.Render();
         await ui.Services.GetRequiredService<PosConfigurationService>().SaveBranchConfigAsync(Guid.Parse(Sharq), "Sharq Express", "KD", "KWD");
-        Assert.True((await ui.Services.GetRequiredService<AuthService>().LoginWithPinAsync("manager", "1234", Guid.Parse(Sharq))).IsSuccess);
+        // The first sign-in of a terminal just set up for Sharq: an email sign-in, for the manager's default branch.
+        Assert.True((await ui.Services.GetRequiredService<AuthService>().LoginAsync("manager@demo.welbera.test", "Manager#2025", "welbera-demo")).IsSuccess);
         await ui.Services.GetRequiredService<PostAuthenticationService>().ProcessAsync();
         var page = ui.Render<StartDay>();
         page.WaitForAssertion(() => Assert.Contains("Expected float: KD0.000", page.Markup), Wait);
