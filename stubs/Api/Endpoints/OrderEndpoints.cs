@@ -92,6 +92,15 @@ public static partial class OrderEndpoints
 
     internal static Order FindOrder(Store s, Guid id) => s.Orders.FirstOrDefault(o => o.Id == id) ?? throw Refusal.NotFound("The order");
 
+    /// <summary>An order that can still be added to, paid or voided: neither cancelled, voided nor completed.</summary>
+    internal static Order OpenOrder(Store s, Guid id)
+    {
+        var o = FindOrder(s, id);
+        if (!o.IsLive) throw new Refusal(Pos.OrderCancelled, $"Order {o.Number} was cancelled.");
+        NotCompleted(o);
+        return o;
+    }
+
     internal static void SetStatus(Store s, Kitchen kitchen, Order o, OrderStatus status)
     {
         (o.Status, o.LastModifiedOn) = (status, s.Now);

@@ -56,9 +56,7 @@ public static class OrderTakingEndpoints
         // Items added from the till go to the kitchen with it.
         app.MapPost("api/pos/orders/{id:guid}/items/batch", (Guid id, AddOrderItemsRequest req) => s.Bare(() =>
         {
-            var o = OrderEndpoints.FindOrder(s, id);
-            if (!o.IsLive) throw new Refusal(Pos.OrderCancelled, $"Order {o.Number} was cancelled.");
-            OrderEndpoints.NotCompleted(o);
+            var o = OrderEndpoints.OpenOrder(s, id);
             o.Items.AddRange(Lines(s, req.Items, s.Now));
             o.LastModifiedOn = s.Now;
             OrderEndpoints.ToKitchen(kitchen, o, s.Now);

@@ -18,7 +18,7 @@ public static class PaymentEndpoints
         // is done, except a delivery, which is done when delivered (as a synced payment).
         app.MapPost("api/pos/orders/{id:guid}/payments", (HttpContext ctx, Guid id, AddOrderPaymentRequest req) => s.Bare(() =>
         {
-            var o = Open(s, id);
+            var o = OrderEndpoints.OpenOrder(s, id);
             if (o.Paid >= o.Total) throw new Refusal(Pos.OrderAlreadyPaid, $"Order {o.Number} is already paid.");
             if (req.Amount <= 0) throw Refusal.Invalid("amount", "The payment amount must be greater than zero.");
             var method = s.PaymentMethods.FirstOrDefault(m => m.Id == req.PaymentMethodId && m.IsActive)
@@ -43,20 +43,11 @@ public static class PaymentEndpoints
 
         app.MapPost("api/pos/orders/{id:guid}/void", (HttpContext ctx, Guid id, VoidOrderRequest req) => s.Bare(() =>
         {
-            var o = Open(s, id);
+            var o = OrderEndpoints.OpenOrder(s, id);
             if (string.IsNullOrWhiteSpace(req.Reason)) throw Refusal.Invalid("reason", "A reason is required to void an order.");
             (o.CancelledAt, o.CancelledBy, o.CancellationReason) = (s.Now, ctx.Me().UserId, req.Reason.Trim());
             OrderEndpoints.SetStatus(s, kitchen, o, OrderStatus.Voided);
             return true;
         }));
-    }
-
-    /// <summary>An order that can still be paid or voided: neither cancelled, voided nor completed.</summary>
-    private static Order Open(Store s, Guid id)
-    {
-        var o = OrderEndpoints.FindOrder(s, id);
-        if (!o.IsLive) throw new Refusal(Pos.OrderCancelled, $"Order {o.Number} was cancelled.");
-        OrderEndpoints.NotCompleted(o);
-        return o;
     }
 }
