@@ -87,9 +87,10 @@ public partial class DutyGate : IDisposable
         }
         if (!access && RedirectOnDenied)
         {
+            hasAccess = false;
             NavigationManager.NavigateTo(FallbackUrl);
-            // hasAccess is left unchanged on redirect, so a denied user could still see content
-            // granted by an earlier check.
+            // hasAccess is cleared before the redirect, so content granted by an earlier check
+            // is no longer shown.
             return;
         }
 
