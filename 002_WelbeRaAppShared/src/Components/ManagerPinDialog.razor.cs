@@ -178,14 +178,16 @@ public class ManagerPinDialog : ComponentBase
         }
 
         // This covers both an empty server result and a load that failed before anything arrived,
-        // so this message can appear next to errorMessage.
+        // so errorMessage is shown here when it is set.
         if (managers.Count == 0)
         {
             builder.OpenComponent<MudAlert>(47);
             builder.AddComponentParameter(48, "Severity", Severity.Warning);
             builder.AddComponentParameter(49, "Dense", true);
             builder.AddAttribute(50, "ChildContent", (RenderFragment)(alert =>
-                alert.AddMarkupContent(51, "No managers with PINs are configured for this branch. Please contact an administrator.")));
+                alert.AddContent(51, string.IsNullOrEmpty(errorMessage)
+                    ? "No managers with PINs are configured for this branch. Please contact an administrator."
+                    : errorMessage)));
             builder.CloseComponent();
             return;
         }
