@@ -45,19 +45,19 @@ public partial class CartItemEditDialog : ComponentBase
     };
 
     /// <summary>
-    /// Drafts are reloaded from Item on every parameter set while open, so a parent re-render
-    /// discards unsaved edits.
+    /// Drafts are loaded from Item only when the dialog opens, so a parent re-render while it is
+    /// open keeps unsaved edits.
     /// </summary>
     protected override void OnParametersSet()
     {
-        visible = IsOpen;
-
-        if (IsOpen && Item is not null)
+        if (IsOpen && !visible && Item is not null)
         {
             quantityDraft = Item.Quantity;
             notesDraft = Item.Notes;
             customPriceDraft = Item.CustomUnitPrice;
         }
+
+        visible = IsOpen;
     }
 
     private void IncrementQty()

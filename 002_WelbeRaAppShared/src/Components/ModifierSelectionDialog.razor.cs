@@ -26,6 +26,7 @@ public partial class ModifierSelectionDialog
     [Parameter] public IReadOnlyCollection<Guid>? InitialSelection { get; set; }
 
     private Dictionary<Guid, HashSet<Guid>> selections = new();
+    private bool wasVisible;
     private string currencySymbol = "";
 
     private MudBlazor.DialogOptions dialogOptions = new()
@@ -44,10 +45,11 @@ public partial class ModifierSelectionDialog
 
     protected override void OnParametersSet()
     {
-        // Selections are rebuilt on every parameter set while visible, so any parent re-render
-        // while the dialog is open resets the user's picks to the initial or default set.
-        if (IsVisible)
+        // Selections are rebuilt only when the dialog opens, so a parent re-render while it is
+        // open keeps the user's picks.
+        if (IsVisible && !wasVisible)
             InitSelections();
+        wasVisible = IsVisible;
     }
 
     private void InitSelections()
