@@ -74,6 +74,7 @@ public class PermissionGate : ComponentBase
     private bool showPinDialog;
     private bool showManagerPinDialog;
     private bool isInitialized;
+    private bool overrideGranted;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -187,8 +188,9 @@ public class PermissionGate : ComponentBase
     protected override void OnParametersSet()
     {
         // CheckAccess sets isInitialized, so every parameter update after OnInitialized
-        // re-evaluates access, including the first OnParametersSet call that follows it.
-        if (isInitialized)
+        // re-evaluates access, including the first OnParametersSet call that follows it, unless
+        // a manager override has already granted access.
+        if (isInitialized && !overrideGranted)
         {
             CheckAccess();
         }
@@ -219,11 +221,15 @@ public class PermissionGate : ComponentBase
 
         if (hasPermission)
         {
+            var wasGranted = hasAccess;
             hasAccess = true;
             showPinDialog = false;
             // A null result tells the parent that access came from the user's own rights rather
             // than a PIN override.
-            OnAccessGranted.InvokeAsync(null);
+            if (!wasGranted)
+            {
+                OnAccessGranted.InvokeAsync(null);
+            }
         }
         else
         {
@@ -254,6 +260,7 @@ public class PermissionGate : ComponentBase
             hasAccess = true;
             showPinDialog = false;
             showManagerPinDialog = false;
+            overrideGranted = true;
 
             // The parent is notified before the re-render, with the full result, so it can tell an
             // override apart from a permission-based grant.
