@@ -124,6 +124,12 @@ public partial class SplitBillDialog
     private void SetSplitCount(int count)
     {
         splitCount = count;
+
+        // Items held by guests beyond the new count go back to guest 1.
+        foreach (var itemId in itemAssignments.Where(x => x.Value > count).Select(x => x.Key).ToList())
+        {
+            itemAssignments[itemId] = 1;
+        }
         
         // Only the custom method redistributes amounts. The other methods work theirs out when
         // they are read.

@@ -67,6 +67,26 @@ public class PaymentTests(AppFixture app)
     }
 
     [Fact]
+    public async Task By_item_an_item_of_a_guest_dropped_from_the_split_goes_back_to_guest_one_so_the_parts_cover_the_order()
+    {
+        await using var ui = app.Render();
+        await app.SignInAsync(ui);
+        var api = await app.ApiAsAsync("manager@demo.welbera.test", "Manager#2025");
+        var (id, _) = await ServerOrderAsync(api, 2);
+        var (page, dialogs) = Open(ui, id);
+
+        Press(page, "Split bill");
+        dialogs.WaitForAssertion(() => dialogs.FindAll("button").First(b => b.TextContent.Contains("Split by Items")).Click(), Wait);
+        Press(dialogs, "3");
+        var guest = dialogs.FindComponent<MudSelect<int>>();
+        await guest.InvokeAsync(() => guest.Instance.ValueChanged.InvokeAsync(3));
+        Press(dialogs, "2");
+        Press(dialogs, "Start Split Payment");
+
+        page.WaitForAssertion(() => Assert.Contains("Split: 1 part(s) left, this one KD5.500", page.Markup), Wait);
+    }
+
+    [Fact]
     public async Task A_void_asks_for_a_reason_and_a_manager_pin_refuses_a_wrong_pin_and_voids_the_server_order_with_its_slip()
     {
         await using var ui = app.Render();
