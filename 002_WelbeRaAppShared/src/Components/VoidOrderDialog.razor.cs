@@ -79,8 +79,8 @@ namespace WelbeRa.App.Shared.Components
             builder.AddComponentParameter(1, "Options", dialogOptions);
             builder.AddComponentParameter(2, "Visible", IsVisible);
             // Keeps the local flag in sync when MudDialog closes itself, through the close button
-            // or Escape. This path does not reset the form or notify the parent.
-            builder.AddComponentParameter(3, "VisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => IsVisible = value));
+            // or Escape. Closing this way resets the form and notifies the parent, as Cancel does.
+            builder.AddComponentParameter(3, "VisibleChanged", EventCallback.Factory.Create<bool>(this, async (bool value) => { if (value) IsVisible = true; else await Cancel(); }));
             builder.AddAttribute(4, "TitleContent", (RenderFragment)RenderTitle);
             builder.AddAttribute(18, "DialogContent", (RenderFragment)RenderContent);
             builder.AddAttribute(136, "DialogActions", (RenderFragment)RenderActions);
