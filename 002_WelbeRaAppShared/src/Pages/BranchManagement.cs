@@ -161,11 +161,17 @@ public partial class BranchManagement : ComponentBase
         // A null result or a cancelled dialog leaves the branch in place.
         if (result != null && !result.Canceled)
         {
-            // Unlike saving, a failure here is not caught, so no snackbar is shown and the list is
-            // not reloaded.
-            await DataService.DeleteBranchAsync(branch.Code!);
-            Snackbar.Add($"Branch '{branch.Name}' deleted successfully", Severity.Success);
-            await LoadData();
+            // As with saving, a failure here is reported in a snackbar.
+            try
+            {
+                await DataService.DeleteBranchAsync(branch.Code!);
+                Snackbar.Add($"Branch '{branch.Name}' deleted successfully", Severity.Success);
+                await LoadData();
+            }
+            catch (Exception ex)
+            {
+                Snackbar.Add($"Error deleting branch: {ex.Message}", Severity.Error);
+            }
         }
     }
 
