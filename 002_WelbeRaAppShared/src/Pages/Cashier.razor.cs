@@ -398,8 +398,8 @@ public class Cashier : ComponentBase
         try
         {
             var result = isDrop
-                ? await CashDrawerClient.RecordDropAsync(drawer.Id, new CashDropRequest { Amount = value, Notes = noteValue })
-                : await CashDrawerClient.RecordPickupAsync(drawer.Id, new CashPickupRequest { Amount = value, Notes = noteValue });
+                ? await CashDrawerClient.RecordPickupAsync(drawer.Id, new CashPickupRequest { Amount = value, Notes = noteValue })
+                : await CashDrawerClient.RecordDropAsync(drawer.Id, new CashDropRequest { Amount = value, Notes = noteValue });
 
             if (!result.IsSuccess)
             {

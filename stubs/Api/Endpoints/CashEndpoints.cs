@@ -175,12 +175,12 @@ public static class CashEndpoints
             return DrawerDto(s, d, ctx.QBool("includeExpectedAmount") ?? true);
         }));
 
-        // The app's "drop" takes cash out of the drawer and its "add cash" posts a pickup; its
-        // ledger names the first a Pickup ("Cash drop") and the second a Drop ("Cash added").
+        // A pickup takes cash out of the drawer and a drop puts cash in; the app's ledger names
+        // the first "Cash drop" and the second "Cash added".
         app.MapPost(Base + "/{id:guid}/drop", (HttpContext ctx, Guid id, CashDropRequest req) => s.Env(() =>
-            Move(s, ctx, id, req.Amount, takeOut: true, req.ReferenceNumber, req.Notes, req.ManagerUserId, req.ManagerPin)));
-        app.MapPost(Base + "/{id:guid}/pickup", (HttpContext ctx, Guid id, CashPickupRequest req) => s.Env(() =>
             Move(s, ctx, id, req.Amount, takeOut: false, req.ReferenceNumber, req.Notes, req.ManagerUserId, req.ManagerPin)));
+        app.MapPost(Base + "/{id:guid}/pickup", (HttpContext ctx, Guid id, CashPickupRequest req) => s.Env(() =>
+            Move(s, ctx, id, req.Amount, takeOut: true, req.ReferenceNumber, req.Notes, req.ManagerUserId, req.ManagerPin)));
     }
 
     private static CashTransactionDto Move(Store s, HttpContext ctx, Guid drawerId, decimal amount, bool takeOut,
