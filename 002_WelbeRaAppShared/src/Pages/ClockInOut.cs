@@ -113,11 +113,19 @@ public partial class ClockInOut
             branchId = branchConfig.Value.Item1;
         }
 
-        var bizDayResult = await BusinessDayClient.GetOpenBusinessDayAsync(branchId.Value);
-        // The day counts as open only when the call succeeds and returns a day with a non-empty
-        // Id. A failed call or a missing day shows the "Business Day Not Open" panel instead of
-        // the staff grid.
-        businessDayOpen = bizDayResult.IsSuccess && bizDayResult.Data != null && bizDayResult.Data.Id != Guid.Empty;
+        try
+        {
+            var bizDayResult = await BusinessDayClient.GetOpenBusinessDayAsync(branchId.Value);
+            // The day counts as open only when the call succeeds and returns a day with a non-empty
+            // Id. A failed call or a missing day shows the "Business Day Not Open" panel instead of
+            // the staff grid.
+            businessDayOpen = bizDayResult.IsSuccess && bizDayResult.Data != null && bizDayResult.Data.Id != Guid.Empty;
+        }
+        catch (Exception ex)
+        {
+            errorMessage = $"Connection error: {ex.Message}";
+            businessDayOpen = false;
+        }
 
         if (businessDayOpen)
         {

@@ -35,10 +35,18 @@ public partial class DriverSettlement
     protected override async Task OnInitializedAsync()
     {
         currencySymbol = await CurrencyService.GetCurrencySymbolAsync(forceRefresh: false);
-        if (Guid.TryParse(AuthService.CurrentBranchId, out var branchId)
-            && await BusinessDayClient.GetOpenBusinessDayAsync(branchId) is { IsSuccess: true, Data: { } day })
-            date = day.BusinessDate.ToDateTime(TimeOnly.MinValue);
-        await LoadAsync();
+        try
+        {
+            if (Guid.TryParse(AuthService.CurrentBranchId, out var branchId)
+                && await BusinessDayClient.GetOpenBusinessDayAsync(branchId) is { IsSuccess: true, Data: { } day })
+                date = day.BusinessDate.ToDateTime(TimeOnly.MinValue);
+            await LoadAsync();
+        }
+        catch (Exception ex)
+        {
+            errorMessage = $"Connection error: {ex.Message}";
+            isLoading = false;
+        }
     }
 
     async Task LoadAsync()
