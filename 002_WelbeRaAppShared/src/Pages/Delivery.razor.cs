@@ -36,6 +36,7 @@ public class Delivery : ComponentBase, IDisposable
     private string currencySymbol = "$";
     private bool kdsEnabled = true;
     private System.Threading.Timer? refreshTimer;
+    private bool disposed;
 
     // Driver stats
     private int availableDriversCount = 0;
@@ -589,6 +590,7 @@ public class Delivery : ComponentBase, IDisposable
         // seconds. The callback runs on a thread-pool thread, so InvokeAsync moves the refresh
         // onto the renderer's context before any state changes or StateHasChanged runs. The timer
         // is disposed in Dispose.
+        if (disposed) return;
         refreshTimer = new System.Threading.Timer(async _ =>
         {
             await InvokeAsync(async () =>
@@ -1033,6 +1035,7 @@ public class Delivery : ComponentBase, IDisposable
 
     public void Dispose()
     {
+        disposed = true;
         refreshTimer?.Dispose();
     }
 
