@@ -165,7 +165,7 @@ namespace WelbeRa.App.Shared.Pages
                 builder.CloseComponent();
                 RenderText(builder, 17, null, Color.Secondary, "Loading pending reviews...");
             }
-            else if (pendingDays.Count == 0)
+            else if (pendingDays.Count == 0 && string.IsNullOrEmpty(errorMessage))
             {
                 // No Pending Days - All Clear
                 builder.OpenComponent<MudPaper>(18);
@@ -498,11 +498,16 @@ namespace WelbeRa.App.Shared.Pages
             // First try to get auto-closed days that need review
             var autoClosedResult = await BusinessDayClient.GetAutoClosedPendingReviewAsync(branchGuid);
 
-            // A failed call leaves pendingDays as it was, so a refresh that fails shows the
-            // previous list rather than an error, and errorMessage stays null.
+            // A failed call clears the previous list and sets errorMessage, so the All Clear
+            // panel is not shown for an unknown state.
             if (autoClosedResult.IsSuccess && autoClosedResult.Data != null)
             {
                 pendingDays = autoClosedResult.Data.ToList();
+            }
+            else
+            {
+                pendingDays = new();
+                errorMessage = "Failed to load pending reviews.";
             }
 
             // If no auto-closed, get days with variance awaiting approval
@@ -515,6 +520,10 @@ namespace WelbeRa.App.Shared.Pages
                 if (pendingResult.IsSuccess && pendingResult.Data != null)
                 {
                     pendingDays = pendingResult.Data.ToList();
+                }
+                else
+                {
+                    errorMessage = "Failed to load pending reviews.";
                 }
             }
 
@@ -609,20 +618,21 @@ namespace WelbeRa.App.Shared.Pages
                 ManagerUserId = approvedManagerId
             };
 
-            // selectedDay is read after this await; it is still the same object here because
-            // nothing else clears it while the request runs.
-            var result = await BusinessDayClient.ApproveBusinessDayAsync(selectedDay.Id, request);
+            // The day is captured before the await, since selectedDay may change while the
+            // request runs.
+            var day = selectedDay;
+            var result = await BusinessDayClient.ApproveBusinessDayAsync(day.Id, request);
 
             if (result.IsSuccess)
             {
                 // The success message is built before CloseDayDetailsDialog nulls selectedDay.
-                Snackbar.Add($"Business day {selectedDay.BusinessDate:MMM dd, yyyy} approved!", Severity.Success);
+                Snackbar.Add($"Business day {day.BusinessDate:MMM dd, yyyy} approved!", Severity.Success);
 
                 // Remove from list
-                pendingDays.Remove(selectedDay);
-                // Removal uses reference equality on the DTO, so it relies on selectedDay being
+                pendingDays.Remove(day);
+                // Removal uses reference equality on the DTO, so it relies on day being
                 // the same instance taken from pendingDays by the card's Approve button.
-                CloseDayDetailsDialog();
+                if (ReferenceEquals(selectedDay, day)) CloseDayDetailsDialog();
 
                 // If no more pending days, continue to setup
                 if (pendingDays.Count == 0)
