@@ -389,9 +389,14 @@ public class ReceiptSettings : ComponentBase
         StateHasChanged();
 
         var result = await ReceiptSettingsClient.GetAsync();
-        // Both a failed call and a successful call with no data end in the defaults below. Because
-        // of that, a load error shows an editable default form rather than the failure panel.
-        if (result.IsSuccess && result.Data != null)
+        // A failed call leaves settings null so the failure panel shows. A successful call with no
+        // data ends in the defaults below.
+        if (!result.IsSuccess)
+        {
+            settings = null;
+            errorMessage = result.Errors?.FirstOrDefault() ?? "Failed to load settings";
+        }
+        else if (result.Data != null)
         {
             // The page edits the returned DTO in place, and SaveSettings reads its fields directly
             // from it.
