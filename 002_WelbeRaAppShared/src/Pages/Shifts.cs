@@ -786,7 +786,7 @@ public class Shifts : ComponentBase
         builder.OpenComponent<MudDatePicker>(0);
         builder.AddComponentParameter(1, "Label", label);
         builder.AddComponentParameter(2, "Variant", Variant.Outlined);
-        builder.AddComponentParameter(3, "Dense", "true");
+        builder.AddComponentParameter(3, "Dense", true);
         builder.AddComponentParameter(4, "DateFormat", "yyyy-MM-dd");
         builder.AddComponentParameter(5, "Date", date);
         builder.AddComponentParameter(6, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, onChanged));
