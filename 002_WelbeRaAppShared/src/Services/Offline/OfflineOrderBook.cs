@@ -382,6 +382,8 @@ public class OfflineOrderBook
 
         // A percentage wins over a flat amount when the cashier named one.
         decimal discount = order.DiscountPercentage > 0 ? order.Subtotal * (order.DiscountPercentage / 100) : order.DiscountAmount;
+        // The discount can bring the order down to zero before tips and delivery, never below it.
+        discount = Math.Min(discount, order.Subtotal + order.TaxAmount);
         order.TotalAmount = order.Subtotal + order.TaxAmount - discount + order.TipAmount + order.DeliveryCharge;
         // Voided payments do not reduce the balance.
         order.PaidAmount = order.Payments.Where(p => !p.IsVoided).Sum(p => p.Amount);
