@@ -311,6 +311,9 @@ public class PosSyncEngine : IAsyncDisposable
         // Orders with a refused entry in this batch. An entry behind one of them that the
         // server asks to send again is refused as well, so it does not wait in vain.
         var rejectedOrders = new HashSet<Guid>();
+        // Orders with an entry in this batch that the server asked to send again; later entries
+        // of these orders wait with it rather than being refused.
+        var resendOrders = new HashSet<Guid>();
         var progressed = false;
         var stop = false;
         var now = DateTime.UtcNow;
@@ -356,7 +359,8 @@ public class PosSyncEngine : IAsyncDisposable
                     // Order matters: because rows are walked oldest first, an earlier refusal in
                     // this batch is already in rejectedOrders when a later entry of that order is
                     // reached.
-                    if (entryResult.ErrorCode == "POS_SYNC_WAITING_FOR_EARLIER_ENTRY" || rejectedOrders.Contains(row.OrderId))
+                    if (rejectedOrders.Contains(row.OrderId)
+                        || (entryResult.ErrorCode == "POS_SYNC_WAITING_FOR_EARLIER_ENTRY" && !resendOrders.Contains(row.OrderId)))
                     {
                         // Something from this order was refused; sending it again would only
                         // be refused the same way, so the operator has to look at it.
@@ -372,6 +376,7 @@ public class PosSyncEngine : IAsyncDisposable
                         row.ErrorCode = entryResult.ErrorCode;
                         row.LastError = entryResult.Message;
                         // The row stays Pending; only ErrorCode and LastError record why.
+                        resendOrders.Add(row.OrderId);
                         stop = true;
                     }
                     break;
