@@ -135,7 +135,7 @@ public class PosSetupService
                 : null;
             var openDayTask = _businessDayClient.GetOpenBusinessDayAsync(CurrentBranchId);
             var activeShiftTask = _shiftClient.GetActiveShiftAsync(CurrentBranchId);
-            var cashAcceptedTask = IsCashAcceptedAsync();
+            var cashAcceptedTask = LookUpCashAcceptedAsync();
             // Only the first page of up to 100 drawers is read. An open drawer beyond that page is
             // not seen.
             var drawersTask = _cashDrawerClient.GetAllAsync(pageNumber: 1, pageSize: 100);
