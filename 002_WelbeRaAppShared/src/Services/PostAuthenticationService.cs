@@ -166,7 +166,7 @@ public class PostAuthenticationService
             foreach (var userId in await _offlineSignInStore.GetUserIdsAsync())
             {
                 var result = await _userBranchClient.ValidateUserBranchAccessAsync(userId, branchId);
-                if (result.IsSuccess && !result.Data)
+                if ((result.IsSuccess && !result.Data) || (!result.IsSuccess && result.ErrorCode == "NOT_FOUND"))
                     await _offlineSignInStore.RemoveAsync(userId);
                 // Failed to reach the server for this one — leave its cached
                 // profile alone; the next sign-in will check again.
