@@ -269,6 +269,12 @@ public class KitchenAutoPrintService : IKitchenAutoPrintService
         {
             _printSemaphore.Release();
         }
+
+        // A job queued while the semaphore was still held is picked up here.
+        if (!_printQueue.IsEmpty)
+        {
+            _ = ProcessPrintQueueAsync();
+        }
     }
 
     private async Task<PrintResult> PrintOrderAsync(KitchenOrderAppearedEvent evt, bool isManual)
