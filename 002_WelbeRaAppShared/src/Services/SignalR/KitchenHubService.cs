@@ -111,6 +111,7 @@ public class KitchenHubService : IKitchenHubService, IAsyncDisposable
         {
             await _hubConnection.StartAsync(cancellationToken);
             _logger.LogInformation("Successfully connected to Kitchen SignalR hub");
+            await RejoinGroupsAsync();
             OnConnectionStateChanged?.Invoke(true);
         }
         catch (Exception ex)
@@ -222,9 +223,9 @@ public class KitchenHubService : IKitchenHubService, IAsyncDisposable
         if (_hubConnection?.State != HubConnectionState.Connected)
         {
             _logger.LogWarning("Cannot join station - not connected");
-            // The station is recorded but no join is sent now. It is replayed only by
-            // RejoinGroupsAsync, which runs on Reconnected; a fresh ConnectAsync after a full
-            // close does not replay it.
+            // The station is recorded but no join is sent now. It is replayed by
+            // RejoinGroupsAsync, which runs on Reconnected and after ConnectAsync starts the
+            // connection.
             _joinedStations.Add(stationId);
             return;
         }
@@ -276,7 +277,7 @@ public class KitchenHubService : IKitchenHubService, IAsyncDisposable
         if (_hubConnection?.State != HubConnectionState.Connected)
         {
             _logger.LogWarning("Cannot join branch - not connected");
-            // Same deferral as for stations: the branch is kept for the next automatic reconnect,
+            // Same deferral as for stations: the branch is kept for the next connect or reconnect,
             // and nothing is sent to the server now.
             _joinedBranches.Add(branchId);
             return;
