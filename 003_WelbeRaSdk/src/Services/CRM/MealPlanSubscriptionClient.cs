@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.CRM;
 using WelbeRa.Shared.Contracts.Enums.CRM;
@@ -62,7 +63,7 @@ public class MealPlanSubscriptionClient : BaseSdkClient, IMealPlanSubscriptionCl
         // DateTime is discarded; with no date the query is omitted entirely.
         return ExecuteApiCall(() => _apiClient.GetAsync<CustomerMealPlanStatusDto>(
             $"{BaseUrl}/customers/{customerId}/status",
-            date.HasValue ? new { date = date.Value.ToString("yyyy-MM-dd") } : null,
+            date.HasValue ? new { date = date.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) } : null,
             cancellationToken));
     }
 
@@ -70,7 +71,7 @@ public class MealPlanSubscriptionClient : BaseSdkClient, IMealPlanSubscriptionCl
     {
         return ExecuteApiCall(() => _apiClient.GetAsync<MealPlanDaySummaryDto>(
             $"{BaseUrl}/summary",
-            date.HasValue ? new { date = date.Value.ToString("yyyy-MM-dd") } : null,
+            date.HasValue ? new { date = date.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) } : null,
             cancellationToken));
     }
 
