@@ -67,10 +67,16 @@ public class CategoryClient : ICategoryClient
             includeSubCategories
         };
 
-        // No try/catch here, so any ApiException from listing reaches the caller instead of
-        // becoming a failed Result.
-        var result = await _apiClient.GetAsync<PaginatedList<CategoryDto>>(BaseUrl, queryParams, cancellationToken);
-        return Result<PaginatedList<CategoryDto>>.Success(result);
+        // Any ApiException from listing becomes a failed Result.
+        try
+        {
+            var result = await _apiClient.GetAsync<PaginatedList<CategoryDto>>(BaseUrl, queryParams, cancellationToken);
+            return Result<PaginatedList<CategoryDto>>.Success(result);
+        }
+        catch (ApiException ex)
+        {
+            return Result<PaginatedList<CategoryDto>>.Failure(ex.Message);
+        }
     }
 
     public async Task<Result<CategoryDto>> CreateAsync(CreateCategoryRequest request, CancellationToken cancellationToken = default)
