@@ -30,9 +30,9 @@ public class UnitOfMeasureClient : EntityClient<UnitOfMeasureDto, CreateUnitOfMe
     {
         return ExecuteApiCall(() =>
         {
-            // The code is put into the path without escaping, so a code containing '/' or '?'
-            // changes the route.
-            return _apiClient.GetAsync<UnitOfMeasureDto>($"api/inventory/UnitOfMeasures/code/{code}", null, cancellationToken);
+            // The code is escaped before it is put into the path, so a code containing '/' or '?'
+            // stays within its own route segment.
+            return _apiClient.GetAsync<UnitOfMeasureDto>($"api/inventory/UnitOfMeasures/code/{Uri.EscapeDataString(code)}", null, cancellationToken);
         });
     }
     /// <summary>
