@@ -6,8 +6,8 @@ using WelbeRa.Shared.Models.POS.Settings;
 namespace WelbeRa.Sdk.Services.POS;
 
 /// <summary>
-/// Each call reads a Result envelope from the server and returns only its Data, which the base
-/// wrapper wraps again in a fresh Result.
+/// Each call reads a Result envelope from the server and returns that envelope; the base
+/// wrapper's fresh Result is returned only when the call itself does not complete.
 /// </summary>
 public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
 {
@@ -23,18 +23,21 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         Guid branchId,
         CancellationToken cancellationToken = default)
     {
-        // Only Data is read from the server's Result, so a failure flag or message in that
-        // envelope is not passed on.
-        return await ExecuteApiCall(async () =>
+        // The server's Result is returned as is, so a failure flag or message in that
+        // envelope is passed on.
+        Result<KdsSettingsDto>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
         {
             var result = await _apiClient.GetAsync<Result<KdsSettingsDto>>(
                 $"{BaseUrl}/{branchId}/kds",
                 null,
                 cancellationToken);
+            serverResult = result;
             // The null-forgiving operator only silences the compiler. If the envelope has no data,
             // null is handed to the wrapper.
             return result.Data!;
         });
+        return serverResult ?? wrapped;
     }
 
     /// <summary>
@@ -45,28 +48,34 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         UpdateKdsSettingsRequest request,
         CancellationToken cancellationToken = default)
     {
-        return await ExecuteApiCall(async () =>
+        Result<KdsSettingsDto>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
         {
             var result = await _apiClient.PutAsync<UpdateKdsSettingsRequest, Result<KdsSettingsDto>>(
                 $"{BaseUrl}/{branchId}/kds",
                 request,
                 cancellationToken);
+            serverResult = result;
             return result.Data!;
         });
+        return serverResult ?? wrapped;
     }
 
     public async Task<Result<BranchDeliverySettingsDto>> GetDeliverySettingsAsync(
         Guid branchId,
         CancellationToken cancellationToken = default)
     {
-        return await ExecuteApiCall(async () =>
+        Result<BranchDeliverySettingsDto>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
         {
             var result = await _apiClient.GetAsync<Result<BranchDeliverySettingsDto>>(
                 $"{BaseUrl}/{branchId}/delivery",
                 null,
                 cancellationToken);
+            serverResult = result;
             return result.Data!;
         });
+        return serverResult ?? wrapped;
     }
 
     /// <summary>
@@ -78,32 +87,38 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         UpdateBranchDeliverySettingsRequest request,
         CancellationToken cancellationToken = default)
     {
-        return await ExecuteApiCall(async () =>
+        Result<BranchDeliverySettingsDto>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
         {
             var result = await _apiClient.PutAsync<UpdateBranchDeliverySettingsRequest, Result<BranchDeliverySettingsDto>>(
                 $"{BaseUrl}/{branchId}/delivery",
                 request,
                 cancellationToken);
+            serverResult = result;
             return result.Data!;
         });
+        return serverResult ?? wrapped;
     }
 
     public async Task<Result<DrawerFloatConfigDto>> GetDrawerFloatConfigAsync(
         Guid branchId,
         CancellationToken cancellationToken = default)
     {
-        return await ExecuteApiCall(async () =>
+        Result<DrawerFloatConfigDto>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
         {
             var result = await _apiClient.GetAsync<Result<DrawerFloatConfigDto>>(
                 $"{BaseUrl}/{branchId}/drawer-float",
                 null,
                 cancellationToken);
+            serverResult = result;
             return result.Data!;
         });
+        return serverResult ?? wrapped;
     }
 
     /// <summary>
-    /// The drawer float update also unwraps the server envelope, so it behaves the same way when
+    /// The drawer float update also returns the server envelope, so it behaves the same way when
     /// the server fails.
     /// </summary>
     public async Task<Result<DrawerFloatConfigDto>> UpdateDrawerFloatConfigAsync(
@@ -111,13 +126,16 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         UpdateDrawerFloatRequest request,
         CancellationToken cancellationToken = default)
     {
-        return await ExecuteApiCall(async () =>
+        Result<DrawerFloatConfigDto>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
         {
             var result = await _apiClient.PutAsync<UpdateDrawerFloatRequest, Result<DrawerFloatConfigDto>>(
                 $"{BaseUrl}/{branchId}/drawer-float",
                 request,
                 cancellationToken);
+            serverResult = result;
             return result.Data!;
         });
+        return serverResult ?? wrapped;
     }
 }
