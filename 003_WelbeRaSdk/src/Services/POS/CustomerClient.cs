@@ -97,8 +97,8 @@ public class CustomerClient : EntityClient<CustomerDto, CreateCustomerRequest, U
         string? tenantId = null,
         CancellationToken cancellationToken = default)
     {
-        // isBusinessCustomer is accepted but not put into the query, so it has no effect on the
-        // request. An empty searchTerm and a "lastName" sort are sent by default.
+        // isBusinessCustomer is put into the query to filter business or private customers. An
+        // empty searchTerm and a "lastName" sort are sent by default.
         var queryParams = new
         {
             pageNumber,
@@ -106,6 +106,7 @@ public class CustomerClient : EntityClient<CustomerDto, CreateCustomerRequest, U
             searchTerm,
             sortBy,
             sortDescending,
+            isBusinessCustomer,
             tenantId
         };
 
