@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net.Http;
 using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.POS;
@@ -86,8 +87,8 @@ public class ExpenseClient : BaseSdkClient, IExpenseClient
             BaseUrl,
             new
             {
-                fromDate = fromDate.ToString("yyyy-MM-dd"),
-                toDate = toDate.ToString("yyyy-MM-dd"),
+                fromDate = fromDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                toDate = toDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
                 branchId,
                 categoryId,
                 paymentType,
@@ -100,6 +101,6 @@ public class ExpenseClient : BaseSdkClient, IExpenseClient
         // The summary covers one calendar day, formatted like the range bounds in
         // GetExpensesAsync.
         return await _apiClient.GetAsync<Result<ExpenseSummaryDto>>(
-            $"{BaseUrl}/summary", new { date = date.ToString("yyyy-MM-dd"), branchId }, ct);
+            $"{BaseUrl}/summary", new { date = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), branchId }, ct);
     }
 }
