@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net.Http.Json;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Refunds;
@@ -44,7 +45,7 @@ public class RefundTransactionClient : IRefundTransactionClient
             $"sortDescending={sortDescending}"
         };
 
-        // Only the search term is escaped, since free text may hold '&', '=' or spaces that would
+        // The search term is escaped, since free text may hold '&', '=' or spaces that would
         // split the query string.
         if (!string.IsNullOrEmpty(searchTerm))
             queryParams.Add($"searchTerm={Uri.EscapeDataString(searchTerm)}");
@@ -57,9 +58,9 @@ public class RefundTransactionClient : IRefundTransactionClient
         // Dates use the round-trip "O" format, which keeps fractional seconds and the offset or
         // 'Z' suffix when the Kind is set.
         if (fromDate.HasValue)
-            queryParams.Add($"fromDate={fromDate.Value:O}");
+            queryParams.Add($"fromDate={Uri.EscapeDataString(fromDate.Value.ToString("O", CultureInfo.InvariantCulture))}");
         if (toDate.HasValue)
-            queryParams.Add($"toDate={toDate.Value:O}");
+            queryParams.Add($"toDate={Uri.EscapeDataString(toDate.Value.ToString("O", CultureInfo.InvariantCulture))}");
         // The sort field is appended unescaped, so it must already be a plain column name.
         if (!string.IsNullOrEmpty(sortBy))
             queryParams.Add($"sortBy={sortBy}");
@@ -125,9 +126,9 @@ public class RefundTransactionClient : IRefundTransactionClient
 
     public async Task<RefundTransactionDto> SubmitAsync(Guid id, decimal approvalThreshold = 50m, CancellationToken cancellationToken = default)
     {
-        // The threshold goes in the query string with the current culture's decimal format, so
-        // 50.5 may appear as "50,5" on some locales.
-        var response = await _httpClient.PostAsync($"{BasePath}/{id}/submit?approvalThreshold={approvalThreshold}", null, cancellationToken);
+        // The threshold goes in the query string with the invariant culture's decimal format, so
+        // 50.5 always appears as "50.5".
+        var response = await _httpClient.PostAsync($"{BasePath}/{id}/submit?approvalThreshold={approvalThreshold.ToString(CultureInfo.InvariantCulture)}", null, cancellationToken);
         response.EnsureSuccessStatusCode();
         return await response.Content.ReadFromJsonAsync<RefundTransactionDto>(cancellationToken: cancellationToken)
             ?? throw new InvalidOperationException("Failed to submit");
