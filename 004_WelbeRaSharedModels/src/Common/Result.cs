@@ -139,13 +139,13 @@ public class Result<T>
     /// </summary>
     public Result<TNew> Map<TNew>(Func<T, TNew> mapper) where TNew : class
     {
-        // A failure without field errors is rebuilt from Errors alone, so ErrorCode, Warnings and
-        // TraceId are not carried over; a NOT_FOUND result comes back with no code.
+        // A failure without field errors is rebuilt from Errors, carrying over ErrorCode, Warnings,
+        // TraceId and actionable codes; a NOT_FOUND result keeps its code.
         if(!IsSuccess)
         {
             if(ValidationErrors == null)
             {
-                return Result<TNew>.Failure(this.Errors);
+                return new Result<TNew> { IsSuccess = false, Errors = this.Errors, ErrorCode = this.ErrorCode, Warnings = this.Warnings, TraceId = this.TraceId, ActionableErrorCodes = this.ActionableErrorCodes };
             }
             else
             {
@@ -167,7 +167,7 @@ public class Result<T>
         {
             if(ValidationErrors == null)
             {
-                return Result<TNew>.Failure(this.Errors);
+                return new Result<TNew> { IsSuccess = false, Errors = this.Errors, ErrorCode = this.ErrorCode, Warnings = this.Warnings, TraceId = this.TraceId, ActionableErrorCodes = this.ActionableErrorCodes };
             }
             else
             {

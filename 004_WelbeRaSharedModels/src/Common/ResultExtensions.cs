@@ -24,8 +24,8 @@ public static class ResultExtensions
         where TOutput : class
     {
         var result = await resultTask;
-        // Unlike Result.Map, this drops ErrorCode and field errors and keeps only the messages.
-        if(!result.IsSuccess) return Result<TOutput>.Failure(result.Errors);
+        // As with Result.MapAsync, a failure keeps its ErrorCode and field errors.
+        if(!result.IsSuccess) return await result.MapAsync(mapper);
         return Result<TOutput>.Success(result.Data is null ? null! : await mapper(result.Data));
     }
 }
