@@ -359,6 +359,11 @@ public static class InventoryDuties
             SortOrder: 120,
             PermissionCodes: new[]
             {
+                // Reviewing the work that is being signed off.
+                "Inventory.StockCounts.View",
+                "Inventory.GoodsReceivedNotes.View",
+                "Inventory.DirectReceipts.View",
+                "Inventory.SupplierReturns.View",
                 // Approving adjustments and transfers raised by others.
                 "Inventory.Stock.ApproveAdjustments",
                 "Inventory.Stock.ApproveTransfers",
