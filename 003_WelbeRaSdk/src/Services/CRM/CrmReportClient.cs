@@ -1,6 +1,7 @@
 using WelbeRa.Sdk.Interfaces.CRM;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.CRM.Reports;
+using System.Globalization;
 using System.Net.Http.Json;
 using Microsoft.Extensions.Logging;
 
@@ -36,7 +37,7 @@ public class CrmReportClient : ICrmReportClient
             // Dates are formatted down to the day, which drops any time of day. For example,
             // 2024-03-05 17:30 is sent as startDate=2024-03-05. The order of start and end is not
             // checked here.
-            var response = await _httpClient.GetAsync($"api/crm/reports/acquisition?startDate={startDate:yyyy-MM-dd}&endDate={endDate:yyyy-MM-dd}", cancellationToken);
+            var response = await _httpClient.GetAsync($"api/crm/reports/acquisition?startDate={startDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}", cancellationToken);
             
             if (response.IsSuccessStatusCode)
             {
@@ -65,7 +66,7 @@ public class CrmReportClient : ICrmReportClient
     {
         try
         {
-            var response = await _httpClient.GetAsync($"api/crm/reports/retention?startDate={startDate:yyyy-MM-dd}&endDate={endDate:yyyy-MM-dd}", cancellationToken);
+            var response = await _httpClient.GetAsync($"api/crm/reports/retention?startDate={startDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}", cancellationToken);
             
             if (response.IsSuccessStatusCode)
             {
@@ -147,7 +148,7 @@ public class CrmReportClient : ICrmReportClient
     {
         try
         {
-            var response = await _httpClient.GetAsync($"api/crm/reports/loyalty?startDate={startDate:yyyy-MM-dd}&endDate={endDate:yyyy-MM-dd}", cancellationToken);
+            var response = await _httpClient.GetAsync($"api/crm/reports/loyalty?startDate={startDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}", cancellationToken);
             
             if (response.IsSuccessStatusCode)
             {
@@ -171,7 +172,7 @@ public class CrmReportClient : ICrmReportClient
     {
         try
         {
-            var response = await _httpClient.GetAsync($"api/crm/reports/feedback?startDate={startDate:yyyy-MM-dd}&endDate={endDate:yyyy-MM-dd}", cancellationToken);
+            var response = await _httpClient.GetAsync($"api/crm/reports/feedback?startDate={startDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}&endDate={endDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}", cancellationToken);
             
             if (response.IsSuccessStatusCode)
             {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Sdk.Exceptions;
 using WelbeRa.Sdk.Interfaces.Inventory;
 using WelbeRa.Shared.Models.Common;
@@ -234,10 +235,10 @@ public class OpeningStockClient : IOpeningStockClient
 
         // Dates are sent as day-only values, so any time part of FromDate or ToDate is dropped.
         if (request.FromDate.HasValue)
-            parameters.Add($"fromDate={request.FromDate:yyyy-MM-dd}");
+            parameters.Add($"fromDate={request.FromDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}");
 
         if (request.ToDate.HasValue)
-            parameters.Add($"toDate={request.ToDate:yyyy-MM-dd}");
+            parameters.Add($"toDate={request.ToDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}");
 
         // Only the search term is escaped because it is free text. A term like "a&b" would
         // otherwise split into a second parameter.

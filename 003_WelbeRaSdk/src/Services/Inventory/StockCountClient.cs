@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Sdk.Exceptions;
 using WelbeRa.Sdk.Interfaces.Inventory;
 using WelbeRa.Shared.Models.Common;
@@ -452,9 +453,9 @@ public class StockCountClient : IStockCountClient
         if (request.CountType.HasValue)
             queryParams.Add($"countType={request.CountType}");
         if (request.FromDate.HasValue)
-            queryParams.Add($"fromDate={request.FromDate:yyyy-MM-dd}");
+            queryParams.Add($"fromDate={request.FromDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}");
         if (request.ToDate.HasValue)
-            queryParams.Add($"toDate={request.ToDate:yyyy-MM-dd}");
+            queryParams.Add($"toDate={request.ToDate.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)}");
         // Only the free-text search term is escaped; the other values are Guids, numbers, dates or
         // enum names that contain no reserved characters, but SortBy is sent unescaped.
         if (!string.IsNullOrEmpty(request.SearchTerm))

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using WelbeRa.Sdk.Exceptions;
 using WelbeRa.Sdk.Interfaces.Inventory;
@@ -219,13 +220,13 @@ public class StockReservationClient : IStockReservationClient
         // Dates are sent without an offset or a "Z", for example 2024-03-05T14:07:09, so the
         // server reads them with its own time zone rules.
         if (request.ExpiresFrom.HasValue)
-            queryParams.Add($"expiresFrom={request.ExpiresFrom:yyyy-MM-ddTHH:mm:ss}");
+            queryParams.Add($"expiresFrom={request.ExpiresFrom.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}");
         if (request.ExpiresTo.HasValue)
-            queryParams.Add($"expiresTo={request.ExpiresTo:yyyy-MM-ddTHH:mm:ss}");
+            queryParams.Add($"expiresTo={request.ExpiresTo.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}");
         if (request.ReservedFrom.HasValue)
-            queryParams.Add($"reservedFrom={request.ReservedFrom:yyyy-MM-ddTHH:mm:ss}");
+            queryParams.Add($"reservedFrom={request.ReservedFrom.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}");
         if (request.ReservedTo.HasValue)
-            queryParams.Add($"reservedTo={request.ReservedTo:yyyy-MM-ddTHH:mm:ss}");
+            queryParams.Add($"reservedTo={request.ReservedTo.Value.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture)}");
         if (request.IncludeExpired.HasValue)
             queryParams.Add($"includeExpired={request.IncludeExpired.ToString().ToLower()}");
         if (request.OnlyExpiringsSoon.HasValue)

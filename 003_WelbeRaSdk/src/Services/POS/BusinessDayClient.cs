@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.Shared.Models.Common;
@@ -55,8 +56,8 @@ public class BusinessDayClient : BaseSdkClient, IBusinessDayClient
         // stay null, which may leave them out of the query.
         var queryParams = new
         {
-            fromDate = fromDate?.ToString("yyyy-MM-dd"),
-            toDate = toDate?.ToString("yyyy-MM-dd"),
+            fromDate = fromDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+            toDate = toDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
             status = status?.ToString()
         };
 

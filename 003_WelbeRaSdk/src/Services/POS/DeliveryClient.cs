@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Shared.Contracts.Enums.POS;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Delivery;
@@ -56,8 +57,8 @@ public class DeliveryClient : BaseSdkClient, IDeliveryClient
             filter.ZoneId,
             filter.ThirdPartyProvider,
             filter.IsThirdParty,
-            FromDate = filter.FromDate?.ToString("yyyy-MM-dd"),
-            ToDate = filter.ToDate?.ToString("yyyy-MM-dd"),
+            FromDate = filter.FromDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+            ToDate = filter.ToDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
             filter.PageNumber,
             filter.PageSize,
             filter.SortBy,
@@ -205,7 +206,7 @@ public class DeliveryClient : BaseSdkClient, IDeliveryClient
         CancellationToken cancellationToken = default)
     {
         // Only the calendar day of the date is sent, so any time component is ignored.
-        var queryParams = new { Date = date.ToString("yyyy-MM-dd") };
+        var queryParams = new { Date = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) };
         
         return ExecuteApiCall(() => _apiClient.GetAsync<List<DriverSettlementSummaryDto>>(
             $"api/pos/delivery/settlement/summary", queryParams, cancellationToken));
@@ -219,7 +220,7 @@ public class DeliveryClient : BaseSdkClient, IDeliveryClient
         // DriverId is always included in the query object, as null when no driver is given.
         var queryParams = new
         {
-            Date = date.ToString("yyyy-MM-dd"),
+            Date = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
             DriverId = driverId
         };
         

@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.Shared.Models.Common;
@@ -30,7 +31,7 @@ public class ReservationClient : BaseSdkClient, IReservationClient
     {
         // Only the calendar date is sent; the time part and Kind of the argument are dropped, so 2
         // March 23:30 becomes "…-03-02" whatever its zone.
-        var dateStr = date.ToString("yyyy-MM-dd");
+        var dateStr = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         return ExecuteApiCall(() => _apiClient.GetAsync<List<ReservationDto>>($"{BaseUrl}/date/{dateStr}?branchId={branchId}", cancellationToken: cancellationToken));
     }
 

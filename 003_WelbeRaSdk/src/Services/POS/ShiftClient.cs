@@ -2,6 +2,7 @@ using WelbeRa.Sdk.Common;
 using WelbeRa.Sdk.Interfaces.POS;
 using WelbeRa.Shared.Models.Common;
 using WelbeRa.Shared.Models.POS.Shifts;
+using System.Globalization;
 using System.Net.Http.Json;
 
 namespace WelbeRa.Sdk.Services.POS;
@@ -58,7 +59,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
         // query object.
         var result = await _apiClient.GetAsync<Result<List<ShiftDto>>>(
             $"{BaseUrl}/branch/{branchId}",
-            new { fromDate = fromDate?.ToString("yyyy-MM-dd"), toDate = toDate?.ToString("yyyy-MM-dd"), activeOnly },
+            new { fromDate = fromDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), toDate = toDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), activeOnly },
             cancellationToken);
         return result;
     }
@@ -71,7 +72,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
         // Same date trimming as the branch query, with no active-only filter.
         var result = await _apiClient.GetAsync<Result<List<ShiftDto>>>(
             $"{BaseUrl}/employee/{employeeId}",
-            new { fromDate = fromDate?.ToString("yyyy-MM-dd"), toDate = toDate?.ToString("yyyy-MM-dd") },
+            new { fromDate = fromDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), toDate = toDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) },
             cancellationToken);
         return result;
     }
