@@ -1,3 +1,4 @@
+using System.Globalization;
 using WelbeRa.Sdk.Exceptions;
 using WelbeRa.Sdk.Interfaces.Inventory;
 using WelbeRa.Shared.Models.Common;
@@ -112,9 +113,9 @@ public class StockAlertClient : IStockAlertClient
             if (filter.WasEmailSent.HasValue)
                 queryParams.Add($"wasEmailSent={filter.WasEmailSent.Value.ToString().ToLower()}");
             if (filter.FromDate.HasValue)
-                queryParams.Add($"fromDate={filter.FromDate.Value:O}");
+                queryParams.Add($"fromDate={Uri.EscapeDataString(filter.FromDate.Value.ToString("O", CultureInfo.InvariantCulture))}");
             if (filter.ToDate.HasValue)
-                queryParams.Add($"toDate={filter.ToDate.Value:O}");
+                queryParams.Add($"toDate={Uri.EscapeDataString(filter.ToDate.Value.ToString("O", CultureInfo.InvariantCulture))}");
 
             var queryString = "?" + string.Join("&", queryParams);
             var url = $"{BaseUrl}/history{queryString}";
