@@ -1,18 +1,12 @@
-using WelbeRa.App.Shared.Models.Offline;
-
 namespace WelbeRa.App.Shared.Services.Offline;
 
 /// <summary>
-/// Everything for the till to act while offline.
+/// Supplies the device's currently active till to the offline read path.
 /// </summary>
-public sealed record OfflineTill(
-    Guid BranchId,
-    Guid UserId,
-    Guid BusinessDayId,
-    Guid? CashDrawerId,
-    string DeviceCode);
-
-/// <summary>
-/// Raised when taking a sale offline is not allowed.
-/// </summary>
-public sealed class OfflineUnavailableException(string message) : Exception(message);
+public interface IOfflineTillSource
+{
+    /// <summary>
+    /// The currently active till, or <c>null</c> when there is none.
+    /// </summary>
+    Task<OfflineTill> GetAsync();
+}

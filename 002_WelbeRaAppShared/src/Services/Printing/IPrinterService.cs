@@ -1,63 +1,66 @@
-using WelbeRa.Shared.Contracts.Enums.POS;
+using WelbeRa.App.Shared.Models.Printing;
 
 namespace WelbeRa.App.Shared.Services.Printing;
 
 /// <summary>
-/// Describes what printer communication methods are available on this platform.
+/// Service for printing to thermal receipt printers.
 /// </summary>
-public class PrinterCapabilities
+public interface IPrinterService
 {
-    public bool SupportsUsb { get; set; }
-    public bool SupportsBluetooth { get; set; }
-    public bool SupportsNetwork { get; set; }
-    public string? BluetoothNote { get; set; }
-    public string? UsbNote { get; set; }
-}
-
-/// <summary>
-/// A printer discovered during a hardware scan (USB or Bluetooth).
-/// </summary>
-public class DiscoveredPrinter
-{
-    public string Name { get; set; } = string.Empty;
-    public string Address { get; set; } = string.Empty;
-    public bool IsPaired { get; set; }
-}
-
-/// <summary>
-/// Printer configuration info.
-/// </summary>
-public class PrinterInfo
-{
-    public Guid Id { get; set; }
-    public string Name { get; set; } = string.Empty;
-    public PrinterConnectionType ConnectionType { get; set; }
-    public string? IpAddress { get; set; }
     /// <summary>
-    /// The port defaults to 9100, the usual raw network port for printers.
+    /// Gets the printer capabilities for the current platform.
     /// </summary>
-    public int Port { get; set; } = 9100;
-    public string? BluetoothAddress { get; set; }
-    public string? LocalPrinterName { get; set; }
-    /// <summary>
-    /// Paper width is in millimetres, not characters.
-    /// </summary>
-    public int PaperWidth { get; set; } = 80; // mm
-}
-
-/// <summary>
-/// Result of a print operation.
-/// </summary>
-public class PrintResult
-{
-    public bool Success { get; set; }
-    public string? ErrorMessage { get; set; }
-    public Exception? Exception { get; set; }
+    /// <returns>The printer capabilities.</returns>
+    PrinterCapabilities GetCapabilities();
 
     /// <summary>
-    /// On success both ErrorMessage and Exception stay null; only Failed fills them.
+    /// Discovers available Bluetooth printers.
     /// </summary>
-    public static PrintResult Successful() => new() { Success = true };
-    public static PrintResult Failed(string message, Exception? ex = null) =>
-        new() { Success = false, ErrorMessage = message, Exception = ex };
+    /// <param name="cancellationToken">Cancellation token.</param>
+    /// <returns>List of discovered printers.</returns>
+    Task<List<DiscoveredPrinter>> DiscoverBluetoothPrintersAsync(CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Sends data to a network printer.
+    /// </summary>
+    /// <param name="ipAddress">The printer IP address.</param>
+    /// <param name="port">The printer port.</param>
+    /// <param name="data">The ESC/POS data to send.</param>
+    /// <param name="cancellationToken">Cancellation token.</param>
+    /// <returns>The print result.</returns>
+    Task<PrintResult> PrintToNetworkAsync(string ipAddress, int port, byte[] data, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Sends data to a Bluetooth printer.
+    /// </summary>
+    /// <param name="deviceAddress">The Bluetooth device MAC address.</param>
+    /// <param name="data">The ESC/POS data to send.</param>
+    /// <param name="cancellationToken">Cancellation token.</param>
+    /// <returns>The print result.</returns>
+    Task<PrintResult> PrintToBluetoothAsync(string deviceAddress, byte[] data, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Sends data to a Windows printer.
+    /// </summary>
+    /// <param name="printerName">The printer name.</param>
+    /// <param name="data">The ESC/POS data to send.</param>
+    /// <param name="cancellationToken">Cancellation token.</param>
+    /// <returns>The print result.</returns>
+    Task<PrintResult> PrintToLocalAsync(string printerName, byte[] data, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Tests the connection to a printer.
+    /// </summary>
+    /// <param name="printer">The printer to test.</param>
+    /// <param name="cancellationToken">Cancellation token.</param>
+    /// <returns>True if the connection succeeded; otherwise false.</returns>
+    Task<bool> TestConnectionAsync(PrinterInfo printer, CancellationToken cancellationToken = default);
+
+    /// <summary>
+    /// Opens a cash drawer connected to the receipt printer.
+    /// </summary>
+    /// <param name="printer">The printer the drawer is attached to.</param>
+    /// <param name="cancellationToken">Cancellation token.</param>
+    /// <returns>The print result.</returns>
+    Task<PrintResult> OpenCashDrawerAsync(PrinterInfo printer, CancellationToken cancellationToken = default);
 }

@@ -1,29 +1,16 @@
-using System;
-using System.ComponentModel.DataAnnotations;
-using WelbeRa.Shared.Contracts.Enums.POS;
-
 namespace WelbeRa.Shared.Models.POS.CustomerAddresses;
 
 /// <summary>
-/// Request to update an existing customer address
+/// Request to add an address to a customer. City carries the area name and StateProvince the governorate.
 /// </summary>
-public class UpdateCustomerAddressRequest : CreateCustomerAddressRequest
+public class CreateCustomerAddressRequest
 {
-    /// <summary>
-    /// Inherits every create rule. Id is not validated here.
-    /// </summary>
-    public Guid Id { get; set; }
-}
-
-/// <summary>
-/// Request to set an address as default
-/// </summary>
-public class SetDefaultAddressRequest
-{
-    public Guid AddressId { get; set; }
     public Guid CustomerId { get; set; }
-    /// <summary>
-    /// Which default slot the address fills, given by DefaultType.
-    /// </summary>
-    public DefaultAddressType DefaultType { get; set; }
+    public string AddressLine1 { get; set; } = string.Empty;
+    public string? AddressLine2 { get; set; }
+    public string? City { get; set; }
+    public string? StateProvince { get; set; }
+    public string? Country { get; set; }
+    public Guid? AreaId { get; set; }
+    public bool IsDefaultDelivery { get; set; }
 }
