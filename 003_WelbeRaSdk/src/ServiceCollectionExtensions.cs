@@ -109,7 +109,7 @@ public static class ServiceCollectionExtensions
         services.AddScoped<Interfaces.IUserBranchClient, UserBranchClient>();
         services.AddScoped<Interfaces.POS.ITipClient, TipClient>();
         
-        // 🆕 Phase 1 Enhanced Modules
+        // POS clients
         services.AddScoped<Interfaces.POS.IPosReportClient, PosReportClient>();
         services.AddScoped<Interfaces.POS.IPrinterClient, PrinterClient>();
         services.AddScoped<Interfaces.POS.IPrinterRuleClient, PrinterRuleClient>();
@@ -136,7 +136,7 @@ public static class ServiceCollectionExtensions
         // responses reach the client without ApiClient's envelope handling.
         AddRawHttpClient<Services.POS.IRefundTransactionClient, Services.POS.RefundTransactionClient>(services, apiSettings, messageHandlerFactory);
 
-        // 🆕 Finance Clients
+        // Finance Clients
         services.AddScoped<Interfaces.Finance.IChartOfAccountClient, Services.Finance.ChartOfAccountClient>();
         services.AddScoped<Interfaces.Finance.IJournalEntryClient, Services.Finance.JournalEntryClient>();
         services.AddScoped<Interfaces.Finance.IVendorBillClient, Services.Finance.VendorBillClient>();
@@ -150,13 +150,13 @@ public static class ServiceCollectionExtensions
         services.AddScoped<Interfaces.Finance.IPaymentTermClient, Services.Finance.PaymentTermClient>();
         services.AddScoped<Interfaces.Finance.IFinanceReportClient, Services.Finance.FinanceReportClient>();
 
-        // 🆕 Book Management Clients
+        // Book Management Clients
         services.AddScoped<Interfaces.Books.IBookExpenseCategoryClient, Services.Books.BookExpenseCategoryClient>();
         services.AddScoped<Interfaces.Books.ISalesEntryClient, Services.Books.SalesEntryClient>();
         services.AddScoped<Interfaces.Books.IExpenseEntryClient, Services.Books.ExpenseEntryClient>();
         services.AddScoped<Interfaces.Books.IBookReportsClient, Services.Books.BookReportsClient>();
 
-        // 🆕 CRM Phase 2 Clients
+        // CRM Clients
         services.AddScoped<Interfaces.CRM.ILoyaltyClient, Services.CRM.LoyaltyClient>();
         services.AddScoped<Interfaces.CRM.IRewardClient, Services.CRM.RewardClient>();
         services.AddScoped<Interfaces.CRM.IFeedbackClient, Services.CRM.FeedbackClient>();
@@ -165,24 +165,24 @@ public static class ServiceCollectionExtensions
         // streams are read directly.
         AddRawHttpClient<Interfaces.CRM.ICrmReportClient, Services.CRM.CrmReportClient>(services, apiSettings, messageHandlerFactory);
 
-        // 🆕 CRM Phase 3 Campaigns Clients
+        // CRM Campaigns Clients
         services.AddScoped<Interfaces.CRM.IPromotionClient, Services.CRM.PromotionClient>();
         services.AddScoped<Interfaces.CRM.ICampaignClient, Services.CRM.CampaignClient>();
 
-        // 🆕 CRM Settings Client
+        // CRM Settings Client
         AddRawHttpClient<Interfaces.CRM.ICrmSettingsClient, Services.CRM.CrmSettingsClient>(services, apiSettings, messageHandlerFactory);
 
-        // 🆕 CRM Subscriptions Clients
+        // CRM Subscriptions Clients
         services.AddScoped<Interfaces.CRM.ISegmentRuleClient, Services.CRM.SegmentRuleClient>();
         services.AddScoped<Interfaces.CRM.ISubscriptionClient, Services.CRM.SubscriptionClient>();
         services.AddScoped<Interfaces.CRM.IMealPlanClient, Services.CRM.MealPlanClient>();
         services.AddScoped<Interfaces.CRM.IMealPlanSubscriptionClient, Services.CRM.MealPlanSubscriptionClient>();
 
-        // 🆕 Messaging Clients
+        // Messaging Clients
         services.AddScoped<Interfaces.Messaging.IWhatsAppAccountClient, Services.Messaging.WhatsAppAccountClient>();
         services.AddScoped<Interfaces.Messaging.IMessagingEventClient, Services.Messaging.MessagingEventClient>();
 
-        // 🆕 File Service Client
+        // File Service Client
         services.AddScoped<IFileClient, FileClient>();
         services.AddScoped<IInvoiceOcrClient, InvoiceOcrClient>();
 

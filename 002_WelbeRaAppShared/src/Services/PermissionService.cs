@@ -3,7 +3,7 @@ using WelbeRa.Sdk;
 namespace WelbeRa.App.Shared.Services;
 
 /// <summary>
-/// Service for caching and verifying permissions, with specific checks for step 300/600 stories.
+/// Service for caching and verifying permissions, with specific checks for the pages and actions that need them.
 /// </summary>
 public class PermissionService
 {
@@ -120,187 +120,187 @@ public class PermissionService
         OnPermissionsChanged?.Invoke();
     }
 
-    #region Step 300 - Dashboard Permissions (US-032)
+    #region Dashboard Permissions
 
     /// <summary>
-    /// Checks if user can view dashboard (US-032 AC1).
+    /// Checks if user can view dashboard.
     /// </summary>
     public bool CanViewDashboard => HasPermission("Dashboard.View");
 
     /// <summary>
-    /// Checks if user can view sales metrics on dashboard (US-033 AC2).
+    /// Checks if user can view sales metrics on dashboard.
     /// </summary>
     public bool CanViewSalesMetrics => HasPermission("Dashboard.ViewSalesMetrics");
 
     /// <summary>
-    /// Checks if user can view inventory metrics on dashboard (US-035 AC1).
+    /// Checks if user can view inventory metrics on dashboard.
     /// </summary>
     public bool CanViewInventoryMetrics => HasPermission("Dashboard.ViewInventoryMetrics");
 
     #endregion
 
-    #region Step 600 - POS Permissions (US-038 to US-053)
+    #region POS Permissions
 
     /// <summary>
-    /// Checks if user can view tables (US-040 AC1).
+    /// Checks if user can view tables.
     /// </summary>
     public bool CanViewTables => HasPermission("POS.Tables.View");
 
     /// <summary>
-    /// Checks if user can manage table status (US-038 AC1, US-040 AC2).
+    /// Checks if user can manage table status.
     /// </summary>
     public bool CanManageTables => HasPermission("POS.Tables.ManageStatus");
 
     /// <summary>
-    /// Checks if user can view orders (US-042 AC3).
+    /// Checks if user can view orders.
     /// </summary>
     public bool CanViewOrders => HasPermission("POS.Orders.View");
 
     /// <summary>
-    /// Checks if user can create orders (US-042 AC1).
+    /// Checks if user can create orders.
     /// </summary>
     public bool CanCreateOrders => HasPermission("POS.Orders.Create");
 
     /// <summary>
-    /// Checks if user can edit orders (US-043 AC1).
+    /// Checks if user can edit orders.
     /// </summary>
     public bool CanEditOrders => HasPermission("POS.Orders.Edit");
 
     /// <summary>
-    /// Checks if user can view menu items (US-044 AC1).
+    /// Checks if user can view menu items.
     /// </summary>
     public bool CanViewMenu => HasPermission("POS.MenuItems.View");
 
     /// <summary>
-    /// Checks if user can manage menu items (US-044).
+    /// Checks if user can manage menu items.
     /// </summary>
     public bool CanManageMenu => HasPermission("POS.MenuItems.Create");
 
     /// <summary>
-    /// Checks if user can view kitchen tickets (US-047 AC1).
+    /// Checks if user can view kitchen tickets.
     /// </summary>
     public bool CanViewKitchen => HasPermission("POS.Kitchen.ViewTickets");
 
     /// <summary>
-    /// Checks if user can view deliveries (US-048 AC1).
+    /// Checks if user can view deliveries.
     /// </summary>
     public bool CanViewDeliveries => HasPermission("POS.Deliveries.View");
 
     /// <summary>
-    /// Checks if user can manage deliveries (US-049 AC1).
+    /// Checks if user can manage deliveries.
     /// </summary>
     public bool CanManageDeliveries => HasPermission("POS.Deliveries.Assign");
 
     /// <summary>
-    /// Checks if user can view online orders (US-050 AC1).
+    /// Checks if user can view online orders.
     /// </summary>
     public bool CanViewOnlineOrders => HasPermission("POS.OnlineOrders.View");
 
     /// <summary>
-    /// Checks if user can process payments (US-052 AC1).
+    /// Checks if user can process payments.
     /// </summary>
     public bool CanProcessPayments => HasPermission("POS.Sales.Create");
 
     /// <summary>
-    /// Checks if user can view customers (US-046 AC1).
+    /// Checks if user can view customers.
     /// </summary>
     public bool CanViewCustomers => HasPermission("POS.Customers.View");
 
     /// <summary>
-    /// Checks if user can create/manage customers (US-046 AC1).
+    /// Checks if user can create/manage customers.
     /// </summary>
     public bool CanManageCustomers => HasPermission("POS.Customers.Create");
 
     /// <summary>
-    /// Checks if user can view meal plans (US-046 AC4).
+    /// Checks if user can view meal plans.
     /// </summary>
     public bool CanViewMealPlans => HasPermission("CRM.MealPlans.ViewSubscriptions");
 
     /// <summary>
-    /// Checks if user can sell meal plans (US-046 AC4).
+    /// Checks if user can sell meal plans.
     /// </summary>
     public bool CanSellMealPlans => HasPermission("CRM.MealPlans.Sell");
 
     /// <summary>
-    /// Checks if user can mark meals as served (US-046 AC4).
+    /// Checks if user can mark meals as served.
     /// </summary>
     public bool CanServeMeals => HasPermission("CRM.MealPlans.ServeMeals");
 
     #endregion
 
-    #region Cash Drawer Permissions (US-210)
+    #region Cash Drawer Permissions
 
     /// <summary>
-    /// Checks if user can view cash drawer page (US-210 AC1).
+    /// Checks if user can view cash drawer page.
     /// </summary>
     public bool CanManageCashDrawer => HasPermission("POS.CashDrawers.View");
 
     /// <summary>
-    /// Checks if user can open cash drawer session (US-210 AC1).
+    /// Checks if user can open cash drawer session.
     /// </summary>
     public bool CanOpenCashDrawer => HasPermission("POS.CashDrawers.Open");
 
     /// <summary>
-    /// Checks if user can close cash drawer session (US-210 AC4).
+    /// Checks if user can close cash drawer session.
     /// </summary>
     public bool CanCloseCashDrawer => HasPermission("POS.CashDrawers.Close");
 
     #endregion
 
-    #region Report Permissions (US-212)
+    #region Report Permissions
 
     /// <summary>
-    /// Checks if user can view reports (US-212 AC1).
+    /// Checks if user can view reports.
     /// </summary>
     public bool CanViewReports => HasPermission("POS.Reports.ViewSalesReport");
 
     /// <summary>
-    /// Checks if user can view X-Report (US-212 AC1).
+    /// Checks if user can view X-Report.
     /// </summary>
     public bool CanViewXReport => HasPermission("POS.Reports.ViewDailySummary");
 
     /// <summary>
-    /// Checks if user can view Z-Report (US-212 AC1).
+    /// Checks if user can view Z-Report.
     /// </summary>
     public bool CanViewZReport => HasPermission("POS.Reports.ViewDailySummary");
 
     #endregion
 
-    #region Manager Override & Void Permissions (US-212, US-213, US-214)
+    #region Manager Override & Void Permissions
 
     /// <summary>
-    /// Checks if user can initiate void orders (US-212 AC5).
+    /// Checks if user can initiate void orders.
     /// </summary>
     public bool CanVoidOrders => HasAnyPermission("POS.Sales.Void", "POS.Orders.Cancel");
 
     /// <summary>
-    /// Checks if user can approve void orders (US-212 AC5 - manager level).
+    /// Checks if user can approve void orders (manager level).
     /// </summary>
     public bool CanApproveVoid => HasPermission("POS.ManagerOverride.ApproveVoid");
 
     /// <summary>
-    /// Checks if user can process refunds (US-214 AC1).
+    /// Checks if user can process refunds.
     /// </summary>
     public bool CanProcessRefunds => HasAnyPermission("POS.Sales.Refund", "POS.Refunds.Create", "POS.Refunds.QuickRefund");
 
     /// <summary>
-    /// Checks if user can approve refunds (US-214 AC1 - manager level).
+    /// Checks if user can approve refunds (manager level).
     /// </summary>
     public bool CanApproveRefund => HasPermission("POS.ManagerOverride.ApproveRefund");
 
     /// <summary>
-    /// Checks if user can cancel specific order items (US-213 AC3).
+    /// Checks if user can cancel specific order items.
     /// </summary>
     public bool CanCancelOrderItems => HasAnyPermission("POS.Orders.Cancel", "POS.Orders.Edit");
 
     /// <summary>
-    /// Checks if user can approve order cancellation (US-213 AC3 - manager level).
+    /// Checks if user can approve order cancellation (manager level).
     /// </summary>
     public bool CanApproveOrderCancel => HasPermission("POS.ManagerOverride.ApproveVoid");
 
     /// <summary>
-    /// Permission set required to approve a void-order / manager-override PIN
-    /// (US-212 AC5, US-213 AC3). Any one of these grants void / cancel-item approval.
+    /// Permission set required to approve a void-order / manager-override PIN.
+    /// Any one of these grants void / cancel-item approval.
     /// </summary>
     public static readonly IReadOnlyCollection<string> VoidOrderApprovers = new[]
     {
@@ -311,7 +311,7 @@ public class PermissionService
 
     /// <summary>
     /// Permission set required to approve an order-item / order cancellation
-    /// manager-override PIN (US-213 AC3).
+    /// manager-override PIN.
     /// </summary>
     public static readonly IReadOnlyCollection<string> CancelItemApprovers = new[]
     {
@@ -322,10 +322,10 @@ public class PermissionService
 
     #endregion
 
-    #region Step 800 - Inventory Permissions (US-054 to US-066)
+    #region Inventory Permissions
 
     /// <summary>
-    /// Checks if user can view inventory/stock levels (US-056 AC1).
+    /// Checks if user can view inventory/stock levels.
     /// </summary>
     public bool CanViewInventory => HasAnyPermission("Inventory.Products.View", "Inventory.Stock.View");
 
@@ -340,11 +340,11 @@ public class PermissionService
             "POS.Kitchen.ViewTickets", "POS.Deliveries.View", "POS.Sales.Create", "POS.Sales.View",
             "POS.CashDrawers.View");
 
-    /// <summary>Returns true if the user can open or close a shift (US-204, US-205).</summary>
+    /// <summary>Returns true if the user can open or close a shift.</summary>
     public bool CanManageShifts =>
         HasAnyPermission("POS.Shifts.View", "POS.Shifts.Create");
 
-    /// <summary>Returns true if the user can view driver settlement data (US-214).</summary>
+    /// <summary>Returns true if the user can view driver settlement data.</summary>
     public bool CanManageDriverSettlement =>
         HasAnyPermission("POS.Deliveries.View", "POS.DeliveryDrivers.View");
 

@@ -82,8 +82,8 @@ public interface IBusinessDayClient
     /// Returns open business days on this branch that are older than the configured
     /// stale-close threshold (<c>BranchPosSettings.AutoCloseStaleBusinessDaysAfterHours</c>).
     /// Read-only diagnostic; returns an empty list when the per-branch setting is 0
-    /// (feature disabled). The POS auto-closes these silently on login (see issue #328);
-    /// this is the manager-facing diagnostic dashboard consumer (#337).
+    /// (feature disabled). The POS auto-closes these silently on login;
+    /// this is the manager-facing diagnostic dashboard consumer.
     /// </summary>
     Task<Result<List<BusinessDayListDto>>> GetStaleBusinessDaysAsync(
         Guid branchId,
@@ -91,11 +91,11 @@ public interface IBusinessDayClient
 
     /// <summary>
     /// Force-fires the same outcome the login-time silent auto-close produces, on demand
-    /// (the manager diagnostic dashboard "close stale days now" action, #337). Threshold
+    /// (the manager diagnostic dashboard "close stale days now" action). Threshold
     /// comes from <c>BranchPosSettings.AutoCloseStaleBusinessDaysAfterHours</c> — no
     /// body parameter, the per-branch setting is single source of truth. Idempotent: a
     /// second call right after the first closes nothing, and a 0-setting / errored branch
-    /// is a silent no-op (Success with all-empty lists). Emits the #328 fraud-observability
+    /// is a silent no-op (Success with all-empty lists). Emits the fraud-observability
     /// notification (CloseMethod=Forced) for each closed day.
     /// </summary>
     Task<Result<AutoCloseStaleDaysResult>> AutoCloseStaleBusinessDaysAsync(
@@ -104,7 +104,7 @@ public interface IBusinessDayClient
 
     /// <summary>
     /// Returns this branch's closed (shift-reconciled) business days still awaiting manager
-    /// approval — the "Pending manager review" panel (#337). Kept distinct from
+    /// approval — the "Pending manager review" panel. Kept distinct from
     /// <c>GetStaleBusinessDaysAsync</c>, which covers still-open days.
     /// </summary>
     Task<Result<List<BusinessDayListDto>>> GetAutoClosedPendingReviewAsync(
