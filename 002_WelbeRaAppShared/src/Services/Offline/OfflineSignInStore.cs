@@ -57,7 +57,7 @@ public sealed class OfflineSignInStore
         {
             // PIN hashing with 100000 iterations runs on a worker thread so the UI thread stays
             // responsive.
-            var pin = await Task.Run(() => PinVerifier.Create(capture.Pin, 100000));
+            var pin = await Task.Run(() => PinVerifier.Create(capture.Pin, PinVerifier.DefaultIterations));
 
             var secrets = new Secrets(
                 Pin: pin,
@@ -208,7 +208,7 @@ public sealed class OfflineSignInStore
             profile.RecordFailedAttempt();
             await _database.SaveStaffProfileAsync(profile);
             _logger.LogWarning("Wrong offline PIN for user {UserId} ({Attempts} of {Max})",
-                profile.UserId, profile.FailedAttempts, 5);
+                profile.UserId, profile.FailedAttempts, OfflineStaffProfile.MaxFailedAttempts);
 
             return profile.IsLocked
                 ? new Result(Status.Locked)
