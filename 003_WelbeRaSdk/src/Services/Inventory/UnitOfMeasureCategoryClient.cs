@@ -23,8 +23,7 @@ internal class UnitOfMeasureCategoryClient(IApiClient apiClient) : BaseSdkClient
         {
             // The tenant is sent in the path, not as a query value, so a null or empty tenantId
             // changes the route.
-            var data = await _apiClient.GetAsync<List<UnitOfMeasureCategoryDto>>($"api/inventory/uom-categories/categories/{tenantId}", default, cancellationToken);
-            return data;
+            return await _apiClient.GetAsync<List<UnitOfMeasureCategoryDto>>($"api/inventory/uom-categories/categories/{tenantId}", default, cancellationToken);
         });
     }
 }

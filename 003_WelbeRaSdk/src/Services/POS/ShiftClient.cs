@@ -31,8 +31,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     public async Task<Result<ShiftDto?>> GetByIdAsync(Guid shiftId, CancellationToken cancellationToken = default)
     {
         // The endpoint is expected to reply with a serialized Result envelope, not a bare shift.
-        var result = await _apiClient.GetAsync<Result<ShiftDto?>>($"{BaseUrl}/{shiftId}", cancellationToken: cancellationToken);
-        return result;
+        return await _apiClient.GetAsync<Result<ShiftDto?>>($"{BaseUrl}/{shiftId}", cancellationToken: cancellationToken);
     }
 
     /// <summary>
@@ -41,8 +40,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     public async Task<Result<ShiftDto?>> GetActiveShiftAsync(Guid branchId, CancellationToken cancellationToken = default)
     {
         // Uses a literal path equal to BaseUrl plus "/active"; the branch goes as a query object.
-        var result = await _apiClient.GetAsync<Result<ShiftDto?>>($"api/pos/shifts/active", new { branchId }, cancellationToken);
-        return result;
+        return await _apiClient.GetAsync<Result<ShiftDto?>>($"api/pos/shifts/active", new { branchId }, cancellationToken);
     }
 
     /// <summary>
@@ -57,11 +55,10 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     {
         // Filter dates are cut to yyyy-MM-dd, so times are dropped; null dates stay null in the
         // query object.
-        var result = await _apiClient.GetAsync<Result<List<ShiftDto>>>(
+        return await _apiClient.GetAsync<Result<List<ShiftDto>>>(
             $"{BaseUrl}/branch/{branchId}",
             new { fromDate = fromDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), toDate = toDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), activeOnly },
             cancellationToken);
-        return result;
     }
 
     /// <summary>
@@ -70,11 +67,10 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     public async Task<Result<List<ShiftDto>>> GetByEmployeeAsync(Guid employeeId, DateTime? fromDate = null, DateTime? toDate = null, CancellationToken cancellationToken = default)
     {
         // Same date trimming as the branch query, with no active-only filter.
-        var result = await _apiClient.GetAsync<Result<List<ShiftDto>>>(
+        return await _apiClient.GetAsync<Result<List<ShiftDto>>>(
             $"{BaseUrl}/employee/{employeeId}",
             new { fromDate = fromDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), toDate = toDate?.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) },
             cancellationToken);
-        return result;
     }
 
     /// <summary>
@@ -83,8 +79,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     public async Task<Result<ShiftDto>> OpenShiftAsync(CreateShiftDto request, CancellationToken cancellationToken = default)
     {
         // Uses a literal path equal to BaseUrl plus "/open".
-        var result = await _apiClient.PostAsync<CreateShiftDto, Result<ShiftDto>>("api/pos/shifts/open", request, cancellationToken);
-        return result;
+        return await _apiClient.PostAsync<CreateShiftDto, Result<ShiftDto>>("api/pos/shifts/open", request, cancellationToken);
     }
 
     /// <summary>
@@ -92,8 +87,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     /// </summary>
     public async Task<Result<ShiftDto>> CloseShiftAsync(Guid shiftId, CloseShiftDto request, CancellationToken cancellationToken = default)
     {
-        var result = await _apiClient.PostAsync<CloseShiftDto, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/close", request, cancellationToken);
-        return result;
+        return await _apiClient.PostAsync<CloseShiftDto, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/close", request, cancellationToken);
     }
 
     /// <summary>
@@ -102,8 +96,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     public async Task<Result<ShiftDto>> StartBreakAsync(Guid shiftId, CancellationToken cancellationToken = default)
     {
         // Break start and end post an empty object so a JSON body is still sent.
-        var result = await _apiClient.PostAsync<object, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/break/start", new { }, cancellationToken);
-        return result;
+        return await _apiClient.PostAsync<object, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/break/start", new { }, cancellationToken);
     }
 
     /// <summary>
@@ -111,8 +104,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     /// </summary>
     public async Task<Result<ShiftDto>> EndBreakAsync(Guid shiftId, CancellationToken cancellationToken = default)
     {
-        var result = await _apiClient.PostAsync<object, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/break/end", new { }, cancellationToken);
-        return result;
+        return await _apiClient.PostAsync<object, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/break/end", new { }, cancellationToken);
     }
 
     /// <summary>
@@ -122,8 +114,7 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     {
         // Uses a literal path equal to BaseUrl plus "/clock-in-on-behalf"; the target user comes
         // from the request body.
-        var result = await _apiClient.PostAsync<ClockInOnBehalfRequest, Result<ShiftDto>>("api/pos/shifts/clock-in-on-behalf", request, cancellationToken);
-        return result;
+        return await _apiClient.PostAsync<ClockInOnBehalfRequest, Result<ShiftDto>>("api/pos/shifts/clock-in-on-behalf", request, cancellationToken);
     }
 
     /// <summary>
@@ -132,7 +123,6 @@ public class ShiftClient : BaseSdkClient, IShiftClient
     public async Task<Result<ShiftDto>> ClockOutOnBehalfAsync(Guid shiftId, CloseShiftDto request, CancellationToken cancellationToken = default)
     {
         // Reuses the close-shift body; only the route differs from CloseShiftAsync.
-        var result = await _apiClient.PostAsync<CloseShiftDto, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/clock-out-on-behalf", request, cancellationToken);
-        return result;
+        return await _apiClient.PostAsync<CloseShiftDto, Result<ShiftDto>>($"{BaseUrl}/{shiftId}/clock-out-on-behalf", request, cancellationToken);
     }
 }
