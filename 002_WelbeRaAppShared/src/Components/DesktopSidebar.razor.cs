@@ -109,9 +109,7 @@ public class DesktopSidebar : ComponentBase, IDisposable
             if (item.ShowBadge && !_isCollapsed)
             {
                 builder.OpenComponent<MudBadge>(33);
-                // BadgeCount is boxed to object because the badge Content parameter takes an
-                // object.
-                builder.AddComponentParameter(34, "Content", (object)item.BadgeCount);
+                builder.AddComponentParameter(34, "Content", item.BadgeCount);
                 builder.AddComponentParameter(35, "Color", Color.Error);
                 builder.AddComponentParameter(36, "Overlap", false);
                 builder.AddComponentParameter(37, "Class", "nav-badge");

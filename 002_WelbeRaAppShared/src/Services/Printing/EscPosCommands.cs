@@ -63,7 +63,7 @@ public static class EscPosCommands
     /// Width is capped at 6 (a higher value would not make sense as a module width); the height
     /// above is passed through unchecked.
     /// </summary>
-    public static byte[] SetBarcodeWidth(byte width) => [0x1D, 0x77, (byte)Math.Min(width, (byte)6)];
+    public static byte[] SetBarcodeWidth(byte width) => [0x1D, 0x77, Math.Min(width, (byte)6)];
     public static byte[] PrintBarcode128(string data)
     {
         var bytes = new List<byte> { 0x1D, 0x6B, 0x49 }; // CODE128
