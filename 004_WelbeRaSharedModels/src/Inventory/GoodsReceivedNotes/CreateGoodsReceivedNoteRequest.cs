@@ -36,7 +36,7 @@ public class CreateGoodsReceivedNoteRequest
     /// atomically in the same transaction as the GRN.
     /// </summary>
     public decimal? PaymentAmount { get; set; }
-    public InvenotryPaymentMethod? PaymentMethod { get; set; }
+    public InventoryPaymentMethod? PaymentMethod { get; set; }
     public string? PaymentReceiptNumber { get; set; }
     public string? PaymentReference { get; set; }
 

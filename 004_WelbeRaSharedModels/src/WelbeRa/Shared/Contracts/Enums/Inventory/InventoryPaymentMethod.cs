@@ -1,6 +1,6 @@
 namespace WelbeRa.Shared.Contracts.Enums.Inventory;
 
 /// <summary>How goods received on a note are paid for.</summary>
-public enum InvenotryPaymentMethod
+public enum InventoryPaymentMethod
 {
 }
