@@ -19,25 +19,31 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         _apiClient = apiClient ?? throw new ArgumentNullException(nameof(apiClient));
     }
 
+    /// <summary>
+    /// The server's Result is returned as is, so a failure flag or message in that envelope is
+    /// passed on; the base wrapper's Result stands in only when the call throws.
+    /// </summary>
+    private async Task<Result<T>> ServerEnvelope<T>(Func<Task<Result<T>?>> call)
+    {
+        Result<T>? serverResult = null;
+        var wrapped = await ExecuteApiCall(async () =>
+        {
+            serverResult = await call();
+            // The null-forgiving operators only silence the compiler. If the envelope has no data,
+            // null is handed to the wrapper.
+            return serverResult!.Data!;
+        });
+        return serverResult ?? wrapped;
+    }
+
     public async Task<Result<KdsSettingsDto>> GetKdsSettingsAsync(
         Guid branchId,
         CancellationToken cancellationToken = default)
     {
-        // The server's Result is returned as is, so a failure flag or message in that
-        // envelope is passed on.
-        Result<KdsSettingsDto>? serverResult = null;
-        var wrapped = await ExecuteApiCall(async () =>
-        {
-            var result = await _apiClient.GetAsync<Result<KdsSettingsDto>>(
-                $"{BaseUrl}/{branchId}/kds",
-                null,
-                cancellationToken);
-            serverResult = result;
-            // The null-forgiving operator only silences the compiler. If the envelope has no data,
-            // null is handed to the wrapper.
-            return result.Data!;
-        });
-        return serverResult ?? wrapped;
+        return await ServerEnvelope(() => _apiClient.GetAsync<Result<KdsSettingsDto>>(
+            $"{BaseUrl}/{branchId}/kds",
+            null,
+            cancellationToken));
     }
 
     /// <summary>
@@ -48,34 +54,20 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         UpdateKdsSettingsRequest request,
         CancellationToken cancellationToken = default)
     {
-        Result<KdsSettingsDto>? serverResult = null;
-        var wrapped = await ExecuteApiCall(async () =>
-        {
-            var result = await _apiClient.PutAsync<UpdateKdsSettingsRequest, Result<KdsSettingsDto>>(
-                $"{BaseUrl}/{branchId}/kds",
-                request,
-                cancellationToken);
-            serverResult = result;
-            return result.Data!;
-        });
-        return serverResult ?? wrapped;
+        return await ServerEnvelope(() => _apiClient.PutAsync<UpdateKdsSettingsRequest, Result<KdsSettingsDto>>(
+            $"{BaseUrl}/{branchId}/kds",
+            request,
+            cancellationToken));
     }
 
     public async Task<Result<BranchDeliverySettingsDto>> GetDeliverySettingsAsync(
         Guid branchId,
         CancellationToken cancellationToken = default)
     {
-        Result<BranchDeliverySettingsDto>? serverResult = null;
-        var wrapped = await ExecuteApiCall(async () =>
-        {
-            var result = await _apiClient.GetAsync<Result<BranchDeliverySettingsDto>>(
-                $"{BaseUrl}/{branchId}/delivery",
-                null,
-                cancellationToken);
-            serverResult = result;
-            return result.Data!;
-        });
-        return serverResult ?? wrapped;
+        return await ServerEnvelope(() => _apiClient.GetAsync<Result<BranchDeliverySettingsDto>>(
+            $"{BaseUrl}/{branchId}/delivery",
+            null,
+            cancellationToken));
     }
 
     /// <summary>
@@ -87,34 +79,20 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         UpdateBranchDeliverySettingsRequest request,
         CancellationToken cancellationToken = default)
     {
-        Result<BranchDeliverySettingsDto>? serverResult = null;
-        var wrapped = await ExecuteApiCall(async () =>
-        {
-            var result = await _apiClient.PutAsync<UpdateBranchDeliverySettingsRequest, Result<BranchDeliverySettingsDto>>(
-                $"{BaseUrl}/{branchId}/delivery",
-                request,
-                cancellationToken);
-            serverResult = result;
-            return result.Data!;
-        });
-        return serverResult ?? wrapped;
+        return await ServerEnvelope(() => _apiClient.PutAsync<UpdateBranchDeliverySettingsRequest, Result<BranchDeliverySettingsDto>>(
+            $"{BaseUrl}/{branchId}/delivery",
+            request,
+            cancellationToken));
     }
 
     public async Task<Result<DrawerFloatConfigDto>> GetDrawerFloatConfigAsync(
         Guid branchId,
         CancellationToken cancellationToken = default)
     {
-        Result<DrawerFloatConfigDto>? serverResult = null;
-        var wrapped = await ExecuteApiCall(async () =>
-        {
-            var result = await _apiClient.GetAsync<Result<DrawerFloatConfigDto>>(
-                $"{BaseUrl}/{branchId}/drawer-float",
-                null,
-                cancellationToken);
-            serverResult = result;
-            return result.Data!;
-        });
-        return serverResult ?? wrapped;
+        return await ServerEnvelope(() => _apiClient.GetAsync<Result<DrawerFloatConfigDto>>(
+            $"{BaseUrl}/{branchId}/drawer-float",
+            null,
+            cancellationToken));
     }
 
     /// <summary>
@@ -126,16 +104,9 @@ public class BranchPosSettingsClient : BaseSdkClient, IBranchPosSettingsClient
         UpdateDrawerFloatRequest request,
         CancellationToken cancellationToken = default)
     {
-        Result<DrawerFloatConfigDto>? serverResult = null;
-        var wrapped = await ExecuteApiCall(async () =>
-        {
-            var result = await _apiClient.PutAsync<UpdateDrawerFloatRequest, Result<DrawerFloatConfigDto>>(
-                $"{BaseUrl}/{branchId}/drawer-float",
-                request,
-                cancellationToken);
-            serverResult = result;
-            return result.Data!;
-        });
-        return serverResult ?? wrapped;
+        return await ServerEnvelope(() => _apiClient.PutAsync<UpdateDrawerFloatRequest, Result<DrawerFloatConfigDto>>(
+            $"{BaseUrl}/{branchId}/drawer-float",
+            request,
+            cancellationToken));
     }
 }
