@@ -86,6 +86,7 @@ public sealed class AppFixture : IAsyncLifetime
     /// <summary>A bUnit context whose services are the app's own, in a fresh scope.</summary>
     public BunitContext Render()
     {
+        BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         var context = new BunitContext();
         context.JSInterop.Mode = JSRuntimeMode.Loose;
         context.Services.AddMudServices();

@@ -59,7 +59,7 @@ public class CashierTests(AppFixture app)
         Assert.All(page.FindAll(".cs-tx-amount"), a => Assert.Contains("is-out", a.ClassName));
         Assert.DoesNotContain(page.FindAll(".cs-tx-type"), t => t.TextContent == "Cash added");
 
-        page.WaitForAssertion(() => Assert.Equal(kicks + 3, Kicks()), Wait);
+        await KitchenTests.Until(() => Kicks() == kicks + 3);
         var api = await app.ApiAsAsync("manager@demo.welbera.test", "Manager#2025");
         var open = await api.GetFromJsonAsync<JsonElement>("api/pos/cash-drawers/open");
         var drawer = open.GetProperty("data").EnumerateArray().Single(d => d.GetProperty("name").GetString() == page.Find(".cb-chip").TextContent);

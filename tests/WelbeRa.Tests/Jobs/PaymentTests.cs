@@ -60,7 +60,7 @@ public class PaymentTests(AppFixture app)
 
         var navigation = ui.Services.GetRequiredService<NavigationManager>();
         page.WaitForAssertion(() => Assert.EndsWith("/new-order", navigation.Uri), Wait);
-        page.WaitForAssertion(() => Assert.Contains(app.Printer.Texts, t => t.Contains("Order #:") && t.Contains(number)), Wait);
+        await KitchenTests.Until(() => app.Printer.Texts.Any(t => t.Contains("Order #:") && t.Contains(number)));
         var paid = await api.GetFromJsonAsync<JsonElement>($"api/pos/orders/{id}");
         Assert.True(paid.GetProperty("isPaid").GetBoolean());
         Assert.Equal(2, paid.GetProperty("payments").GetArrayLength());
@@ -109,8 +109,8 @@ public class PaymentTests(AppFixture app)
         var voided = await api.GetFromJsonAsync<JsonElement>($"api/pos/orders/{id}");
         Assert.Equal("Voided", voided.GetProperty("status").GetString());
         Assert.Equal("Test order", voided.GetProperty("cancellationReason").GetString());
-        page.WaitForAssertion(() => Assert.Contains(app.Printer.Texts, t => t.Contains("VOID RECEIPT") && t.Contains($"Order #: {number}")
-            && t.Contains("Test order") && t.Contains("Approved By: Layla Hassan")), Wait);
+        await KitchenTests.Until(() => app.Printer.Texts.Any(t => t.Contains("VOID RECEIPT") && t.Contains($"Order #: {number}")
+            && t.Contains("Test order") && t.Contains("Approved By: Layla Hassan")));
     }
 
     [Fact]
@@ -150,7 +150,7 @@ public class PaymentTests(AppFixture app)
             Press(page, "Pay");
             page.WaitForAssertion(() => Assert.EndsWith("/new-order", navigation.Uri), Wait);
             Assert.True((await ui.Services.GetRequiredService<OfflineOrderBook>().GetOrderAsync(order.Id))!.IsPaid);
-            page.WaitForAssertion(() => Assert.Contains(app.Printer.Texts, t => t.Contains("Order #:") && t.Contains(order.OrderNumber)), Wait);
+            await KitchenTests.Until(() => app.Printer.Texts.Any(t => t.Contains("Order #:") && t.Contains(order.OrderNumber)));
         }
         finally
         {

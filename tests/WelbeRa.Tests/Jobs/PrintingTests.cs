@@ -40,6 +40,7 @@ public class PrintingTests(AppFixture app)
             await row.QuerySelectorAll("button").Single(b => b.TextContent.Trim() == "Receipt").ClickAsync(new());
 
             snackbar.WaitForAssertion(() => Assert.Contains("Receipt printed", snackbar.Markup));
+            await KitchenTests.Until(() => app.Printer.Texts.Any(t => t.Contains(order.OrderNumber)));
             var job = app.Printer.Jobs.Last(j => System.Text.Encoding.UTF8.GetString(j).Contains(order.OrderNumber));
             Assert.Equal(new byte[] { 0x1B, 0x40 }, job[..2]); // initialise
             Assert.Equal(new byte[] { 0x1D, 0x56 }, job[^4..^2]); // cut
