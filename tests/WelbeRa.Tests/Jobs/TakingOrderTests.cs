@@ -69,8 +69,7 @@ public class TakingOrderTests(AppFixture app)
         {
             order = await SendAsync(ui, menu);
             var ticket = $"Order: {order.GetProperty("orderNumber").GetString()}";
-            for (var i = 0; i < 100 && !app.Printer.Texts.Any(t => t.Contains(ticket)); i++)
-                await Task.Delay(100);
+            await KitchenTests.Until(() => app.Printer.Texts.Any(t => t.Contains(ticket)));
             Assert.Contains(app.Printer.Texts, t => t.Contains(ticket) && t.Contains("+ Avocado") && t.Contains("no garlic"));
         }
         finally
