@@ -43,7 +43,14 @@ public class AuthService : IAuthService
             
             if (result != null)
             {
-                // Set auth token for subsequent requests (bearer token from result)
+                // The tokens are stored for logout and refresh, then the bearer token is set for
+                // subsequent requests.
+                await _tokenStore.StoreTokensAsync(new WelbeRa.Sdk.Services.Authentication.TokenInfo
+                {
+                    AccessToken = result.Token,
+                    RefreshToken = result.RefreshToken,
+                    ExpiresAt = result.ExpiresAt
+                });
                 _apiClient.SetAuthToken(result.Token);
                 
                 return Result<AuthenticationResult>.Success(result);
