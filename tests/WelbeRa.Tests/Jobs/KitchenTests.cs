@@ -135,6 +135,27 @@ public class KitchenTests(AppFixture app)
         Assert.DoesNotContain(app.Printer.Texts, t => t.Contains($"Order: {whileOff}") || t.Contains($"Order: {posNotChosen}"));
     }
     [Fact]
+    public async Task A_manual_print_shows_the_orders_own_type_on_its_reprinted_ticket()
+    {
+        await using var ui = app.Render();
+        await OpenKitchenSettingsAsync(ui);
+        // The order's id is heard on the hub, as the till hears it; the manual print names no type.
+        var hub = ui.Services.GetRequiredService<IKitchenHubService>();
+        var heard = new System.Collections.Concurrent.ConcurrentBag<KitchenOrderAppearedEvent>();
+        void Heard(KitchenOrderAppearedEvent e) => heard.Add(e);
+        hub.OnOrderAppearedInKitchen += Heard;
+        var number = await SendToKitchenAsync(await app.ApiAsAsync("cashier@demo.welbera.test", "Cashier#2025"));
+        await Until(() => heard.Any(e => e.OrderNumber == number));
+        hub.OnOrderAppearedInKitchen -= Heard;
+
+        var result = await ui.Services.GetRequiredService<IKitchenAutoPrintService>()
+            .PrintOrderManuallyAsync(heard.First(e => e.OrderNumber == number).OrderId, number, OrderSource.Pos);
+        Assert.True(result.Success, result.ErrorMessage);
+        await Until(() => app.Printer.Texts.Any(t => t.Contains($"Order: {number}") && t.Contains("REPRINT")
+            && t.Contains("Type: TakeAway")));
+    }
+
+    [Fact]
     public async Task After_a_logout_the_next_sign_in_prints_the_kitchen_tickets_of_the_branch_then_chosen()
     {
         // As at the program's start, the service is not running; a first session on Sharq Express

@@ -315,7 +315,7 @@ public class KitchenAutoPrintService : IKitchenAutoPrintService
             var ticketData = new KitchenTicketData
             {
                 OrderNumber = order.OrderNumber ?? evt.OrderNumber,
-                OrderType = evt.OrderType,
+                OrderType = evt.OrderType ?? order.Type.ToString(),
                 TableName = evt.TableName ?? order.TableName,
                 OrderTime = evt.SentAt,
                 IsReprint = isManual,
